@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+/// <summary>
+/// Shows or hides the target object.
+/// </summary>
+public class ButtonToggleAccountNameInfo : MonoBehaviour {
+    public GameObject obj;
+	public void Toggle () {
+		obj.SetActive(!obj.activeSelf);
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Restart, Enable and Disable are provided by every intro animation implementation.
+/// </summary>
+public interface IntroAnimation
+{
+        void Restart();
+        void Enable();
+        void Disable();
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NewVersionBackgroundDownloadWindowBehaviour : MonoBehaviour
+{
+    public void Ok()
+    {
+        Destroy(gameObject);
+    }
+}

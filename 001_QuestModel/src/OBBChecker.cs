@@ -1,0 +1,7 @@
+using UnityEngine;
+using I2.Loc;
+using AlvaLor;
+
+public class OBBChecker : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using AlvaLor;
+
+public class TexturesManager : MonoBehaviour
+{
+}
