@@ -17,8 +17,10 @@ namespace I2.Loc
         public delegate void OnLocalizeCallback();
         public static event OnLocalizeCallback OnLocalizeEvent;
 
+        // The player's choice, kept in PlayerPrefs across restarts.
+        const string LanguageKey = "I2 Language";
+
         static List<LanguageSourceData> sources;
-        static string currentLanguage;
 
         public static List<LanguageSourceData> Sources
         {
@@ -30,21 +32,22 @@ namespace I2.Loc
             }
         }
 
-        /// <summary>The language texts come in; the first of the source until set. Setting a language
-        /// the sources lack is ignored; a change raises OnLocalizeEvent.</summary>
+        /// <summary>The language texts come in: the one last chosen, else the first of the source. Setting a
+        /// language the sources lack is ignored; a change is kept in PlayerPrefs and raises OnLocalizeEvent.</summary>
         public static string CurrentLanguage
         {
             get
             {
-                if (currentLanguage == null)
-                    currentLanguage = Sources.SelectMany(s => s.LanguageNames).FirstOrDefault() ?? string.Empty;
-                return currentLanguage;
+                string chosen = PlayerPrefs.GetString(LanguageKey, null);
+                if (chosen != null && HasLanguage(chosen))
+                    return chosen;
+                return Sources.SelectMany(s => s.LanguageNames).FirstOrDefault() ?? string.Empty;
             }
             set
             {
                 if (!HasLanguage(value) || value == CurrentLanguage)
                     return;
-                currentLanguage = value;
+                PlayerPrefs.SetString(LanguageKey, value);
                 if (OnLocalizeEvent != null)
                     OnLocalizeEvent();
             }

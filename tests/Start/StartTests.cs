@@ -19,12 +19,6 @@ namespace Tests.Start
             EngineHost.Hosts[Player.LicenceHost] = "http://127.0.0.1:9";
         }
 
-        public override void Dispose()
-        {
-            LocalizationManager.CurrentLanguage = "English";
-            base.Dispose();
-        }
-
         [Fact]
         public void StartReachesTheMainMenuWithEverySingletonAwakeAndTheLicenceRefused()
         {
@@ -61,14 +55,17 @@ namespace Tests.Start
         }
 
         [Fact]
-        public void PolishFromTheLanguagePanelRelocalizesTheTranslator()
+        public void PolishFromTheLanguagePanelRelocalizesTheTranslatorAndOutlivesARestart()
         {
-            LocalizationManager.CurrentLanguage = "English";
-            Player.OpenStartingScene();
-            EngineHost.Step();
-            Translator.instance.Program = new[] { new[] { 1 }, new[] { 6 } };
-            Assert.False(Translator.instance.Parse());
-            Assert.StartsWith("Error in line", Translator.instance.getMessageError());
+            string StartAndParseWithoutEnd()
+            {
+                Player.OpenStartingScene();
+                EngineHost.Step();
+                Translator.instance.Program = new[] { new[] { 1 }, new[] { 6 } };
+                Assert.False(Translator.instance.Parse());
+                return Translator.instance.getMessageError();
+            }
+            Assert.StartsWith("Error in line", StartAndParseWithoutEnd());
 
             var flag = new GameObject("Flag", typeof(SetLanguage), typeof(Button), typeof(Image));
             new GameObject("Label", typeof(Text), typeof(Localize)).transform.SetParent(flag.transform);
@@ -92,6 +89,13 @@ namespace Tests.Start
             Assert.False(panel.activeSelf);
             Assert.False(Translator.instance.Parse());
             Assert.StartsWith("Błąd w linii", Translator.instance.getMessageError());
+
+            // kept with the game's data: a restart comes back in Polish, a start on fresh data in English
+            EngineHost.Reset();
+            Assert.StartsWith("Błąd w linii", StartAndParseWithoutEnd());
+            EngineHost.Reset();
+            EngineHost.DataFolder = Path.Combine(DataFolder, "fresh");
+            Assert.StartsWith("Error in line", StartAndParseWithoutEnd());
         }
 
         [Fact]
