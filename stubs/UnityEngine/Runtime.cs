@@ -385,10 +385,10 @@ namespace UnityEngine
                     if (c is MonoBehaviour mb && mb.started && mb.isActiveAndEnabled) Send(mb, message);
         }
 
-        // Within a frame, the coroutine started last resumes first.
+        // Within a frame, waiting coroutines resume in the order they were started.
         static void RunCoroutines(bool endOfFrame)
         {
-            foreach (var c in coroutines.OrderByDescending(c => c.order).ToArray())
+            foreach (var c in coroutines.OrderBy(c => c.order).ToArray())
                 if (!c.finished && c.owner && c.Ready(endOfFrame)) c.Advance();
                 else if (!c.owner) c.Stop();
         }
