@@ -1,8 +1,8 @@
 // Stands in for the Unity engine: a plain stand-in of the engine's WebCamTexture for this project;
 // not the engine. The cameras are the binary PPM ("P6") files in EngineHost.CameraFolder: one
 // device per file, named by the file name without ".ppm" (front-facing when the name holds
-// "front"). A playing camera re-reads its file whenever the file changes, so overwriting the file
-// gives a new frame.
+// "front"). A playing camera delivers a frame at its frame rate (requestedFPS, else 30 per second of
+// game time) and re-reads its file whenever the file changes, so overwriting the file gives a new frame.
 using System;
 using System.IO;
 using System.Linq;
@@ -22,6 +22,7 @@ namespace UnityEngine
         DateTime stamp;
         long length = -1;
         int updatedFrame = -1;
+        float frameTime;
         bool hasFrame;
 
         public static WebCamDevice[] devices
@@ -88,17 +89,23 @@ namespace UnityEngine
         }
 
         // Reads the device's file when it changed since the last read; a file caught half-written
-        // is read again on the next call.
+        // is read again on the next call. An unchanged picture is delivered again once a frame is due.
         void Poll()
         {
             if (!isPlaying || path == null) return;
             var fi = new FileInfo(path);
-            if (!fi.Exists || (fi.LastWriteTimeUtc == stamp && fi.Length == length)) return;
+            if (!fi.Exists) return;
+            if (fi.LastWriteTimeUtc == stamp && fi.Length == length)
+            {
+                if (hasFrame && Time.time - frameTime >= 1f / (requestedFPS > 0 ? requestedFPS : 30)) { frameTime = Time.time; updatedFrame = Time.frameCount; }
+                return;
+            }
             try { ReadPpm(File.ReadAllBytes(path)); }
             catch (Exception e) when (e is IOException || e is FormatException || e is UnauthorizedAccessException) { return; }
             stamp = fi.LastWriteTimeUtc;
             length = fi.Length;
             hasFrame = true;
+            frameTime = Time.time;
             updatedFrame = Time.frameCount;
         }
 
