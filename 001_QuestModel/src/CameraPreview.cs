@@ -530,6 +530,12 @@ public class CameraPreview : MonoBehaviour {
 		UserPrefRotationZ = PlayerPrefs.GetInt(ChooseCameraPanel.CAMERA_ROT_Z_USER_PREF, 0);
 		UserPrefRotationY = PlayerPrefs.GetInt(ChooseCameraPanel.CAMERA_ROT_Y_USER_PREF, 0);
 
+		// The line order found by calibration: BottomTop when none is stored; an unknown value is ignored.
+		LineOrder storedLineOrder = (LineOrder) PlayerPrefs.GetInt(CalibrateCameraPanel.CalibrationResultKey, (int) LineOrder.BottomTop);
+		if (Enum.IsDefined(typeof(LineOrder), storedLineOrder)) {
+			lineOrder = storedLineOrder;
+		}
+
 		forbiddenMarkersIterator = 0;
         detectedForbidenMarkersHistory = new List<int>();
         for (int i = 0; i < HISTORY_LENGTH; i++) {

@@ -138,7 +138,7 @@ namespace Tests.Markers
         }
 
         [Fact]
-        public void CalibrationFindsTheLineOrderThatReadsBeginBeforeEnd()
+        public void CalibrationFindsTheLineOrderThatReadsBeginBeforeEndAndTheScanUsesIt()
         {
             new Picture(640, 480, 25).Save();
             CalibrateCameraPanel panel = null;
@@ -160,19 +160,27 @@ namespace Tests.Markers
                 panel.autoModeGUI = new GameObject(); panel.manualModeGUI = new GameObject();
             });
 
+            // The blocks are in front of the camera before Calibrate is pressed.
             // BEGIN and END on one line never read as the two-line program: the time limit fails it.
-            panel.CalibrateButtonAction();
             Picture.Program(Rows(R(BEGIN, END))).Save();
+            Assert.True(EngineHost.StepUntil(() => begin.activeSelf && end.activeSelf, 100));
+            panel.CalibrateButtonAction();
             Assert.True(EngineHost.StepUntil(() => failure.activeSelf, 1000));
-            Assert.True(begin.activeSelf && end.activeSelf);
             Assert.False(PlayerPrefs.HasKey(CalibrateCameraPanel.CalibrationResultKey));
 
-            // BEGIN below END: only reading from the bottom gives BEGIN first.
+            // BEGIN above END (a camera that sees the blocks upside down): only reading from the top
+            // gives BEGIN first, and the scan screen then reads the same picture in that order.
+            Picture upsideDown = Picture.Program(Rows(R(END), R(BEGIN)), 5).Save();
+            EngineHost.Step();
             panel.CalibrateButtonAction();
-            Picture.Program(Rows(R(BEGIN), R(END)), 5).Save();
             Assert.True(EngineHost.StepUntil(() => done.activeSelf, 100));
-            Assert.Equal((int)LineOrder.BottomTop, PlayerPrefs.GetInt(CalibrateCameraPanel.CalibrationResultKey));
+            Assert.Equal((int)LineOrder.TopBottom, PlayerPrefs.GetInt(CalibrateCameraPanel.CalibrationResultKey));
             Assert.False(running.activeSelf || failure.activeSelf);
+            StartPreview(upsideDown);
+            preview.SwitchMode(0);
+            Assert.True(EngineHost.StepUntil(() => ActiveIcons() == 2, 500));
+            preview.TakePhotoButton();
+            Assert.Equal(Rows(R(BEGIN), R(END)), Translator.instance.Program);
         }
 
         [Fact]
