@@ -25,7 +25,7 @@ namespace Tests.Quests
             Type(field, "-a");
             Assert.Equal("a", field.text); // no leading special character
             Type(field, "b");
-            Assert.Equal(Words.QuestNameTooShortError, save.errorLabel.text);
+            Assert.Equal("The name must have at least 3 characters.", save.errorLabel.text);
             Assert.False(save.saveButton.interactable);
             Type(field, "c-1");
             Assert.Equal("abc-1", field.text);
