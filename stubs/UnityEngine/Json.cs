@@ -1,5 +1,6 @@
 // Stands in for the Unity engine (plain stand-in of the engine's API for this project; not the engine):
-// JsonUtility (the engine's field rules on top of Newtonsoft.Json) and Resources (files of the resources folder).
+// JsonUtility (the engine's field rules on top of Newtonsoft.Json) and Resources (files of the resources folder:
+// settings as .json, pictures as .png, placeholder prefabs as .prefab).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -171,6 +172,14 @@ namespace UnityEngine
                     tex.name = Path.GetFileName(path);
                     if (type != typeof(Sprite)) return tex;
                     return Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+                }
+                // A placeholder prefab file is an empty, inactive GameObject kept outside the scenes, as an asset is.
+                if (type.IsAssignableFrom(typeof(GameObject)) && File.Exists(basePath + ".prefab"))
+                {
+                    var prefab = new GameObject(Path.GetFileName(path));
+                    prefab.SetActive(false);
+                    Object.DontDestroyOnLoad(prefab);
+                    return prefab;
                 }
             }
             catch (Exception e) { Debug.LogException(e); }
