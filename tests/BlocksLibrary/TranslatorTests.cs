@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BlocksGrammarTranslator;
+using UnityEngine;
 using Xunit;
 using static BlocksGrammarTranslator.Orders;
 
@@ -10,7 +11,7 @@ namespace Tests.BlocksLibrary
 
     // The block library as the game's Translator drives it: configuration, message tokens,
     // Program, Parse, then NextOrder with Response for every condition.
-    public class TranslatorTests
+    public class TranslatorTests : GameTest
     {
         const int BEGIN = 1, END = 2, MOVE = 3, TURN_L = 4, TURN_R = 5, REPEAT = 6, END_BLOCK = 7, IF = 8,
             WHILE = 9, ELSE = 10, BREAK = 11, FRONT_ = 12, HERE_ = 13, OBSTACLE = 14, EMPTY = 15, LEAVE_ = 16,
@@ -202,6 +203,34 @@ namespace Tests.BlocksLibrary
             Assert.Equal(new[] { FORWARD, BACKWARD, FORWARD, FINISH }, first);
             library.Restart();
             Assert.Equal(first, Run(library));
+        }
+
+        [Fact]
+        public void AVariableChangedInALoopKeepsItsNewValueAndRestartsFromItsFirst()
+        {
+            // the game's Translator with the shipped blocks, as GameConfigManager holds them
+            EngineHost.Build(() =>
+            {
+                var config = ScriptableObject.CreateInstance<GameConfig>();
+                config.BlocksManager = Resources.Load<BlocksManager>("BlocksManager");
+                var manager = Add<GameConfigManager>();
+                manager.GameConfig = config;
+                manager.BlockConfig = Resources.Load<BlockLocalizeConfig>("BlockLocalizeConfig");
+                Add<global::Translator>();
+            });
+            EngineHost.Step();
+            var translator = global::Translator.instance;
+            // BEGIN / VARIABLE X = 1 / REPEAT 3 / X = X + 1 / END_IF_REPEAT / STEP X / END
+            translator.Program = Rows(R(1), R(5, 43, 42, 49), R(30, 51), R(43, 42, 43, 40, 49), R(32), R(3, 43), R(2));
+            Assert.True(translator.Parse(), translator.getMessageError());
+
+            var orders = new List<Orders?>();
+            for (int run = 0; run < 2; run++)
+            {
+                do orders.Add(translator.NextOrder()); while (orders[orders.Count - 1] != FINISH && orders.Count < 20);
+                translator.RestartProgram();
+            }
+            Assert.Equal(new Orders?[] { FORWARD, FORWARD, FORWARD, FORWARD, FINISH, FORWARD, FORWARD, FORWARD, FORWARD, FINISH }, orders);
         }
     }
 }

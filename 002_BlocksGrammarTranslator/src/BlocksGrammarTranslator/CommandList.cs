@@ -532,7 +532,7 @@ namespace BlocksGrammarTranslator
                 if (compiledProgram[orderCounter].order == Instruction.UPDATE)
                 {
                     String variableName = ((char)compiledProgram[orderCounter].jumpLine).ToString();
-                    variables[variableName] = compiledProgram[orderCounter].secondParameter;
+                    variables[variableName] = evaluteExpression(compiledProgram[orderCounter].node);
                     orderCounter++;
                 }
 
@@ -678,12 +678,14 @@ namespace BlocksGrammarTranslator
                 case (AntlrTranslator.MODIFY_VAR):
                     {
                         CommonTree varNameNode = (CommonTree)node.GetChild(0);
-                        int adition = evaluteExpression((CommonTree)node.GetChild(1));
+                        // Evaluated here only to report errors; UPDATE evaluates the expression
+                        // again each time it runs.
+                        evaluteExpression((CommonTree)node.GetChild(1));
                         // Variables are keyed by their first character only, stored as its ASCII
-                        // code. The increment is fixed at parse time from the values known then.
+                        // code.
                         byte[] name = Encoding.ASCII.GetBytes(varNameNode.Text);
 
-                        addInstruction(Instruction.UPDATE, (int)name[0], adition);
+                        addInstruction(Instruction.UPDATE, (int)name[0], (CommonTree)node.GetChild(1));
                         break;
                     }
 
@@ -940,8 +942,8 @@ namespace BlocksGrammarTranslator
                         return 0;
                     }
 
-                    // Variables are resolved with their parse-time values. For example, x = 2
-                    // makes Move(x + 1) compile with a count of 3.
+                    // Variables are resolved with their current values: the initial ones while
+                    // parsing, the ones the program has set when CALC or UPDATE runs.
                     return variables[node.Text];
 
                 case (AntlrTranslator.SUM):
