@@ -59,6 +59,18 @@ namespace Tests
             return environments;
         }
 
+        // The edition's configs with the shipped blocks, whose JSON GameConfigManager builds, and the
+        // Translator that reads them; build inside EngineHost.Build.
+        protected static void ShippedBlocks()
+        {
+            var config = ScriptableObject.CreateInstance<GameConfig>();
+            config.BlocksManager = Resources.Load<BlocksManager>("BlocksManager");
+            var manager = Add<GameConfigManager>();
+            manager.GameConfig = config;
+            manager.BlockConfig = Resources.Load<BlockLocalizeConfig>("BlockLocalizeConfig");
+            Add<Translator>();
+        }
+
         // A component on a new object, awake as the engine wakes what a scene holds.
         protected static T Add<T>(string name = null) where T : Component
         {

@@ -208,16 +208,8 @@ namespace Tests.BlocksLibrary
         [Fact]
         public void AVariableChangedInALoopKeepsItsNewValueAndRestartsFromItsFirst()
         {
-            // the game's Translator with the shipped blocks, as GameConfigManager holds them
-            EngineHost.Build(() =>
-            {
-                var config = ScriptableObject.CreateInstance<GameConfig>();
-                config.BlocksManager = Resources.Load<BlocksManager>("BlocksManager");
-                var manager = Add<GameConfigManager>();
-                manager.GameConfig = config;
-                manager.BlockConfig = Resources.Load<BlockLocalizeConfig>("BlockLocalizeConfig");
-                Add<global::Translator>();
-            });
+            // the game's Translator with the shipped blocks
+            EngineHost.Build(ShippedBlocks);
             EngineHost.Step();
             var translator = global::Translator.instance;
             // BEGIN / VARIABLE X = 1 / REPEAT 3 / X = X + 1 / END_IF_REPEAT / STEP X / END

@@ -28,15 +28,11 @@ namespace Tests.Quests
 
             EngineHost.Build(() =>
             {
-                var translator = Add<global::Translator>();
-                translator.blocksManager = Resources.Load<BlocksManager>("BlocksManager");
-                translator.blocksManager.Init();
-                // the program the run executed: BEGIN / REPEAT 2 / STEP / END_IF_REPEAT / END
-                translator.Program = new[] { new[] { 1 }, new[] { 30, 50 }, new[] { 3 }, new[] { 32 }, new[] { 2 } };
+                ShippedBlocks();
 
                 summary = Ui<QuestSummaryWindow>();
-                summary.commandList = Ui<CommandList>(summary);
-                summary.commandList.markersLineCount = 5;
+                // the scene's command list, awake while the window is hidden
+                summary.commandList = Ui<CommandList>();
                 summary.questRatingRequirementContainer = Ui("Groups", summary);
                 summary.questRatingRequirementGroupPrefab = Group(summary.questRatingRequirementContainer);
                 summary.winHeader = Ui("Win", summary, false);
@@ -54,6 +50,14 @@ namespace Tests.Quests
                 goals.questRatingRequirementGroupPrefab = Group(goals.questRatingRequirementContainer);
                 goals.gameObject.SetActive(false);
             });
+            EngineHost.Step();
+
+            // the program the run executed, as CameraPreview.ExecuteButton parses it and counts its lines:
+            // BEGIN / REPEAT 2 / STEP 1 / END_IF_REPEAT / END
+            var translator = global::Translator.instance;
+            translator.Program = new[] { new[] { 1 }, new[] { 30, 50 }, new[] { 3, 49 }, new[] { 32 }, new[] { 2 } };
+            Assert.True(translator.Parse(), translator.getMessageError());
+            summary.commandList.setMarkersAndCount(translator.Program);
         }
 
         static GameObject Group(GameObject parent)
