@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using QuestModel;
 using UnityEngine;
 using Xunit;
 
@@ -41,22 +37,6 @@ namespace Tests
         {
             EngineHost.Reset();
             try { Directory.Delete(DataFolder, true); } catch (IOException) { }
-        }
-
-        // A theme with a blank prefab and sprite for every element, the default of its repository.
-        protected static QuestEnvironmentRepository Environments(out QuestEnvironment theme)
-        {
-            theme = ScriptableObject.CreateInstance<QuestEnvironment>();
-            var prefab = new GameObject("ElementPrefab");
-            prefab.SetActive(false);
-            var sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-            foreach (var f in typeof(QuestEnvironment).GetFields().Where(f => f.FieldType == typeof(EnvironmentDefiniton)))
-                f.SetValue(theme, new EnvironmentDefiniton { prefab = prefab, sprite = sprite });
-            var environments = ScriptableObject.CreateInstance<QuestEnvironmentRepository>();
-            var inspector = BindingFlags.Instance | BindingFlags.NonPublic;
-            typeof(QuestEnvironmentRepository).GetField("environments", inspector).SetValue(environments, new List<QuestEnvironment> { theme });
-            typeof(QuestEnvironmentRepository).GetField("defaultEnvironment", inspector).SetValue(environments, theme);
-            return environments;
         }
 
         // The edition's configs with the shipped blocks, whose JSON GameConfigManager builds, and the

@@ -22,7 +22,8 @@ namespace Tests.Accounts
 
         public CloudTests()
         {
-            var environments = Environments(out env);
+            var environments = Resources.Load<QuestEnvironmentRepository>("QuestEnvironmentRepository");
+            env = environments.GetById(1);
             EngineHost.Build(() =>
             {
                 services = new GameObject("Services").AddComponent<ServiceContainer>();

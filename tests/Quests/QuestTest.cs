@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Tests.Quests
 {
-    // What the quest windows' scenes hold: a theme with a prefab and a sprite for every element,
+    // What the quest windows' scenes hold: the shipped theme (blank art for every element),
     // the services (quest repository in the data folder) and the UI objects the windows point at.
     public abstract class QuestTest : GameTest
     {
@@ -17,7 +17,8 @@ namespace Tests.Quests
 
         protected QuestTest()
         {
-            var environments = Environments(out Env);
+            var environments = Resources.Load<QuestEnvironmentRepository>("QuestEnvironmentRepository");
+            Env = environments.GetById(1);
             EngineHost.Build(() => (Services = Add<ServiceContainer>()).questEnvironmentRepository = environments);
         }
 
