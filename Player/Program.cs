@@ -1,5 +1,6 @@
 // The start program: does the engine's part of a run and no more. It opens StartingScene, the first scene,
-// with the game's persistent singletons and runs the frame loop; the game does the rest.
+// with the game's persistent singletons, registers what the game's code looks up in the loading screen and
+// the main menu, and runs the frame loop; the game does the rest.
 // Settings come from the environment (EngineHost: ENGINE_DATA_DIR, ENGINE_CAMERA_DIR, ENGINE_RESOURCES_DIR,
 // ENGINE_HOSTS); the server hosts default to the server stand-ins on 127.0.0.1:5001 (cloud), 5002 (licence), 5003 (updates).
 // Usage: Player [seconds]   (runs until Application.Quit when no time is given)
@@ -34,6 +35,7 @@ public static class Player
     {
         EngineHost.RegisterScene(LoadingSceneManager.STARTING_SCENE_NAME, BuildStartingScene);
         EngineHost.RegisterScene(LoadingSceneManager.LOADING_SCENE_NAME, BuildLoadingScreen);
+        EngineHost.RegisterScene(LoadingSceneManager.MAIN_MENU_SCENE_NAME, BuildMainMenu);
         EngineHost.OpenScene(LoadingSceneManager.STARTING_SCENE_NAME);
     }
 
@@ -49,8 +51,12 @@ public static class Player
         Singleton<PreferenceManager>();
         Singleton<ResultsManager>();
         Singleton<AccountsManager>();
-        Singleton<LicenceManager>();
-        WithAudioSources(Singleton<BackgroundAudio>(), 2);
+        var music = Singleton<BackgroundAudio>();
+        WithAudioSources(music, 2);
+        // Blank placeholder clips: one per module of the shipped GameConfig, and for 5, which the world map's task popup plays.
+        int modules = Math.Max(config.GameConfig.ModulesConfiguration.Length, 5);
+        music.modulesBackgroundAudio = BlankClips(modules);
+        music.modulesAmbienceAudio = BlankClips(modules);
         WithAudioSources(Singleton<GeneralAudio>(), 3);
         Singleton<ServiceContainer>().questEnvironmentRepository = Resources.Load<QuestEnvironmentRepository>("QuestEnvironmentRepository");
     }
@@ -66,6 +72,46 @@ public static class Player
     {
         for (int i = 0; i < count; i++)
             owner.gameObject.AddComponent<AudioSource>();
+    }
+
+    static AudioClip[] BlankClips(int count)
+    {
+        var clips = new AudioClip[count];
+        for (int i = 0; i < count; i++)
+            clips[i] = new AudioClip { name = "Blank" };
+        return clips;
+    }
+
+    static GameObject Child(string name, GameObject parent, bool active = true)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        child.SetActive(active);
+        return child;
+    }
+
+    /// <summary>Only what the licence check and the opening of its popup look up: the canvas tagged "Canvas" with
+    /// MainPanel/ActivateButton, the activation popup, and LicenceManager, which outlives the menu for later scenes.</summary>
+    public static void BuildMainMenu()
+    {
+        var canvas = new GameObject("Canvas", typeof(Canvas)) { tag = "Canvas" };
+        var activateButton = Child("ActivateButton", Child("MainPanel", canvas), false);
+
+        var popup = Child("ActivationPopup", canvas, false).AddComponent<LicenceActivationPopupController>();
+        popup.gameObject.AddComponent<CanvasGroup>();
+        popup.Popup1 = Child("Popup1", popup.gameObject);
+        popup.Popup2 = Child("Popup2", popup.gameObject);
+        popup.Popup1MainText = Child("MainText", popup.Popup1).AddComponent<Text>();
+        popup.Popup1AdditionalText = Child("AdditionalText", popup.Popup1).AddComponent<Text>();
+        popup.ErrorText = Child("LicenceCodeErrorText", popup.gameObject).AddComponent<Text>();
+        popup.OKText = Child("LicenceCodeOKText", popup.gameObject).AddComponent<Text>();
+        popup.EduActivationBoxes = Child("EduBoxes", popup.gameObject);
+        popup.HomeActivationBoxes = Child("HomeBoxes", popup.gameObject);
+        popup.LabActivationBoxes = Child("LabBoxes", popup.gameObject);
+
+        var licence = Singleton<LicenceManager>();
+        licence.BlockModulesWhenNotActivated = true;
+        licence.ActivationButton = activateButton;
     }
 
     // Only what LoadingSceneManager looks up there.

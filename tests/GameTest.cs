@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -49,6 +50,18 @@ namespace Tests
             manager.GameConfig = config;
             manager.BlockConfig = Resources.Load<BlockLocalizeConfig>("BlockLocalizeConfig");
             Add<Translator>();
+        }
+
+        // Frames until the condition holds, giving the servers real time to answer.
+        protected static void Until(Func<bool> condition)
+        {
+            var end = DateTime.UtcNow.AddSeconds(30);
+            while (!condition())
+            {
+                Assert.True(DateTime.UtcNow < end, "timed out");
+                EngineHost.Step();
+                Thread.Sleep(2);
+            }
         }
 
         // A component on a new object, awake as the engine wakes what a scene holds.

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -12,8 +11,8 @@ using Xunit;
 namespace Tests.Accounts
 {
     // Each test runs the server stand-ins; Start() builds what the main menu scene holds: the managers
-    // (an EDU game config of 3 modules of 6 levels), the licence popup, the accounts panel and the
-    // new-player popup. A restart is EngineHost.Reset() then Start() on the same data folder.
+    // (an EDU game config of 3 modules of 6 levels), the licence popup (on the Player's main menu objects),
+    // the accounts panel and the new-player popup. A restart is EngineHost.Reset() then Start() on the same data folder.
     public abstract class MenuTest : GameTest
     {
         protected const string Institution = "school1", User = "pupil", Password = "pupil123";
@@ -52,28 +51,14 @@ namespace Tests.Accounts
             {
                 Config();
                 new GameObject("EventSystem", typeof(EventSystem));
-                var canvas = Ui("Canvas");
-                canvas.tag = "Canvas";
-                canvas.AddComponent<Canvas>();
-                MainPanel = Ui("MainPanel", canvas);
-                ActivateButton = Ui("ActivateButton", MainPanel, false);
-                var licence = new GameObject("LicenceManager").AddComponent<LicenceManager>();
-                licence.BlockModulesWhenNotActivated = true;
-                licence.ActivationButton = ActivateButton;
-
-                var popup = Ui("ActivationPopup", canvas, false);
+                // the licence check's objects as the Player builds them, then the popup's controls
+                Player.BuildMainMenu();
+                var canvas = GameObject.FindGameObjectWithTag("Canvas");
+                MainPanel = canvas.transform.Find("MainPanel").gameObject;
+                ActivateButton = MainPanel.transform.Find("ActivateButton").gameObject;
+                Popup = canvas.GetComponentInChildren<LicenceActivationPopupController>(true);
+                var popup = Popup.gameObject;
                 popup.tag = "ActivationPopup";
-                popup.AddComponent<CanvasGroup>();
-                Popup = popup.AddComponent<LicenceActivationPopupController>();
-                Popup.ErrorText = Ui<Text>(popup, "LicenceCodeErrorText");
-                Popup.OKText = Ui<Text>(popup, "LicenceCodeOKText");
-                Popup.Popup1 = Ui("Popup1", popup);
-                Popup.Popup2 = Ui("Popup2", popup);
-                Popup.Popup1MainText = Ui<Text>(Popup.Popup1);
-                Popup.Popup1AdditionalText = Ui<Text>(Popup.Popup1);
-                Popup.EduActivationBoxes = Ui("EduBoxes", popup);
-                Popup.HomeActivationBoxes = Ui("HomeBoxes", popup);
-                Popup.LabActivationBoxes = Ui("LabBoxes", popup);
                 var delay = popup.AddComponent<ActivationDelayManager>();
                 delay.ActivationPopupMessage = Popup.ErrorText.gameObject;
                 var activate = Ui<Button>(popup, "ActivateGame");
@@ -129,18 +114,6 @@ namespace Tests.Accounts
             });
             EngineHost.OpenScene("MainMenu");
             EngineHost.Step();
-        }
-
-        // Frames until the condition holds, giving the servers real time to answer.
-        protected static void Until(Func<bool> condition)
-        {
-            var end = DateTime.UtcNow.AddSeconds(30);
-            while (!condition())
-            {
-                Assert.True(DateTime.UtcNow < end, "timed out");
-                EngineHost.Step();
-                Thread.Sleep(2);
-            }
         }
 
         protected static void Click(GameObject button) => button.GetComponent<Button>().OnPointerClick(null);

@@ -1,8 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using I2.Loc;
+using Tests.Accounts;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -13,41 +13,32 @@ namespace Tests.Start
     // The start as the Player program does it: StartingScene with the shipped settings, then the game's own flow.
     public class StartTests : GameTest
     {
-        public StartTests()
-        {
-            // No licence server listens here unless a test starts one: the check then fails as offline.
-            EngineHost.Hosts[Player.LicenceHost] = "http://127.0.0.1:9";
-        }
-
         [Fact]
-        public void StartReachesTheMainMenuWithEverySingletonAwakeAndTheLicenceRefused()
+        public void StartReachesTheMainMenuWhereTheRefusedLicenceOpensItsPopupAndLocksLevels()
         {
-            var start = new ProcessStartInfo("dotnet", "\"" + ServersDll() + "\" --licence 0")
-                { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-            using (var server = Process.Start(start))
+            using (new LocalServers("{\"accounts\":[]}", Path.Combine(DataFolder, "updates")))
             {
-                string line = server.StandardOutput.ReadLine() ?? "";
-                Assert.StartsWith("licence listening on ", line);
-                EngineHost.Hosts[Player.LicenceHost] = line.Substring("licence listening on ".Length);
                 Player.OpenStartingScene();
-                EngineHost.Run(6f, 0.1f, true);
-                server.StandardInput.Close();
-                if (!server.WaitForExit(5000)) server.Kill();
+                Until(() => LicenceManager.instance != null && LicenceManager.instance.ActivationButton.activeSelf
+                    && !SceneManager.GetSceneByName("LoadingScreen").IsValid());
             }
 
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
-            Assert.False(SceneManager.GetSceneByName("LoadingScreen").IsValid());
             Assert.All(new object[] { GameConfigManager.instance, LoadingSceneManager.instance, Translator.instance,
                 PreferenceManager.instance, ResultsManager.instance, AccountsManager.instance, LicenceManager.instance,
                 BackgroundAudio.instance, GeneralAudio.instance, ServiceContainer.instance }, Assert.NotNull);
             Assert.Equal(1, QuestModel.QuestEnvironmentRepository.GetInstance().GetById(1).GetId());
+            Assert.Empty(EngineHost.Errors);
 
-            // The refusal is stored (an offline check would store nothing); the game then asks for the
-            // activation popup, which the empty scenes lack: the only error of the start.
-            Assert.Equal(LicenceManager.LicenceVersions.SAMPLE, LicenceManager.instance.LicenceVersion);
+            // refused: stored as SAMPLE, the popup open over the hidden main panel, levels past the sample locked
+            var licence = LicenceManager.instance;
+            Assert.Equal(LicenceManager.LicenceVersions.SAMPLE, licence.LicenceVersion);
             Assert.Equal("SAMPLE", EncryptedPlayerPrefs.GetString("LicenceVersion", "none"));
-            Assert.NotEmpty(EngineHost.Errors);
-            Assert.All(EngineHost.Errors, e => Assert.Contains("LicenceManager.ShowActivationPopup", e));
+            var popup = UnityEngine.Object.FindObjectOfType<LicenceActivationPopupController>();
+            Assert.Equal(ScriptLocalization.Get("Activation/ActivationPopupInfoText"), popup.Popup1MainText.text);
+            Assert.False(GameObject.FindGameObjectWithTag("Canvas").transform.Find("MainPanel").gameObject.activeSelf);
+            Assert.False(licence.AllowOpenModuleOrLevel(1, 5));
+            Assert.False(licence.AllowOpenModuleOrLevel(2, 1));
 
             // BEGIN, TURN_LEFT, END in the shipped block IDs.
             Translator.instance.Program = new[] { new[] { 1 }, new[] { 6 }, new[] { 2 } };
@@ -117,18 +108,6 @@ namespace Tests.Start
             Assert.True(results.IsLevelActive("m01level02"));
             Assert.False(results.IsLevelActive("m01level03"));
             Assert.False(results.IsLevelActive("m02level02"));
-        }
-
-        // The licence server stand-in, built with the solution: beside this build's output (artifacts layout) or in its bin folder.
-        static string ServersDll()
-        {
-            for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-            {
-                var found = new[] { Path.Combine(d.FullName, "Servers"), Path.Combine(d.FullName, "stubs", "Servers", "bin") }
-                    .Where(Directory.Exists).SelectMany(p => Directory.GetFiles(p, "Servers.dll", SearchOption.AllDirectories)).FirstOrDefault();
-                if (found != null) return found;
-            }
-            throw new FileNotFoundException("Servers.dll not built (stubs/Servers)");
         }
     }
 }
