@@ -180,8 +180,9 @@ namespace UnityEngine
     {
         internal GameObject go;
         internal bool awoken, started, enableCalled;
-        // Lets the stand-in's own components act on waking (playOnAwake).
+        // Lets the stand-in's own components act on waking (playOnAwake) and on OnEnable/OnDisable.
         internal virtual void EngineAwake() { }
+        internal virtual void EngineEnable(bool enabled) { }
         internal override string GetName() => go != null ? go.name : base.GetName();
         internal override void SetName(string value) { if (go != null) go.name = value; else base.SetName(value); }
         public GameObject gameObject => go;

@@ -190,6 +190,7 @@ namespace UnityEngine
             {
                 c.enableCalled = true;
                 Send(c, "OnEnable");
+                c.EngineEnable(true);
             }
         }
 
@@ -198,6 +199,7 @@ namespace UnityEngine
             if (!c.enableCalled) return;
             c.enableCalled = false;
             Send(c, "OnDisable");
+            c.EngineEnable(false);
         }
 
         internal static void HierarchyActiveChanged(GameObject root, bool nowActive)

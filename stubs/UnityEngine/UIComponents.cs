@@ -118,6 +118,12 @@ namespace UnityEngine.UI
         }
         public bool isOn { get => on; set => Set(value, true); }
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
+        // As the engine's toggle: while enabled it is one of its group's toggles (an Instantiate clone too).
+        internal override void EngineEnable(bool enabled)
+        {
+            groupValue?.toggles.Remove(this);
+            if (enabled) groupValue?.toggles.Add(this);
+        }
         internal void Set(bool value, bool notify)
         {
             if (on == value) return;
