@@ -201,6 +201,8 @@ public class LoadingSceneManager : Singleton<LoadingSceneManager>
             return loadingProgress >= 1f;
         });
 
+        // The first scene listed stays active: a level's scripts read the level from its name, not LevelUI's.
+        SceneManager.SetActiveScene(SceneManager.GetSceneByName(scenes[0]));
         SceneManager.UnloadSceneAsync(loadScreenScene);
         isSceneLoading = false;
     }
@@ -226,7 +228,8 @@ public class LoadingSceneManager : Singleton<LoadingSceneManager>
             yield return async.isDone;
         }
 
-        // With several scenes, the one that finishes last becomes the active scene.
+        // Each scene is made active as it finishes, so with several the first listed is the first made
+        // active after the loading screen.
         SceneManager.SetActiveScene(SceneManager.GetSceneByName(scene));
         loadingProgress += 0.1f;
 
