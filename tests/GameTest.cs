@@ -42,7 +42,7 @@ namespace Tests
 
         // The edition's configs with the shipped blocks, whose JSON GameConfigManager builds, and the
         // Translator that reads them; build inside EngineHost.Build.
-        protected static void ShippedBlocks()
+        protected static GameConfig ShippedBlocks()
         {
             var config = ScriptableObject.CreateInstance<GameConfig>();
             config.BlocksManager = Resources.Load<BlocksManager>("BlocksManager");
@@ -50,6 +50,7 @@ namespace Tests
             manager.GameConfig = config;
             manager.BlockConfig = Resources.Load<BlockLocalizeConfig>("BlockLocalizeConfig");
             Add<Translator>();
+            return config;
         }
 
         // Frames until the condition holds, giving the servers real time to answer.

@@ -209,7 +209,7 @@ namespace Tests.BlocksLibrary
         public void AVariableChangedInALoopKeepsItsNewValueAndRestartsFromItsFirst()
         {
             // the game's Translator with the shipped blocks
-            EngineHost.Build(ShippedBlocks);
+            EngineHost.Build(() => ShippedBlocks());
             EngineHost.Step();
             var translator = global::Translator.instance;
             // BEGIN / VARIABLE X = 1 / REPEAT 3 / X = X + 1 / END_IF_REPEAT / STEP X / END

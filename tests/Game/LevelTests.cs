@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Utils;
@@ -17,49 +18,112 @@ namespace Tests.Game
         FunctionController functions;
 
         // m01level01: Scottie at (0,0) facing north, gold at (0,1), a rock at (0,2), the cross to end on at (2,1), a lever at (2,2).
+        void BuildLevel()
+        {
+            win = Hud<WinConditions>();
+            scottie = Player(null, Direction.North, typeof(Move), typeof(Turn), typeof(Check), typeof(Pick), typeof(Use));
+            gold = Tile("zloto", "ObjectGold", null, 0, 1);
+            gold.isPickable = true;
+            rock = Tile("rock", "Untagged", null, 0, 2);
+            rock.isObstacle = true;
+            cross = Tile("iks", "ObjectX", null, 2, 1);
+            cross.isCheckpoint = true;
+            lever = Tile("latarnia", "ObjectLever", null, 2, 2);
+            lever.gameObject.AddComponent<Animator>();
+            lever.gameObject.AddComponent<Observable>().observers = new System.Collections.Generic.List<Observer>();
+            lever.isActionable = true;
+            win.player = scottie;
+            win.positions.Add(cross.gameObject);
+            win.checkObjectsFlag = true;
+            win.objects = new[] { gold.gameObject, cross.gameObject, lever.gameObject };
+            win.checkRequiredMarkersFlag = true;
+            win.reqIf = 1;
+            win.threshold2stars = 9;
+            win.threshold3stars = 5;
+            functions = Go("Functions").AddComponent<FunctionController>();
+            functions.functionButtons = Go("FunctionButtons");
+            functions.scannedVisPanel = Go("ScannedBlocks", null, null, typeof(RectTransform));
+            functions.buttons = Enumerable.Range(0, 3).Select(i => Go("Function" + i, null, null, typeof(Image)).AddComponent<Button>()).ToArray();
+        }
+
         void OpenLevel()
         {
             EngineHost.RegisterScene("m01level01", () =>
             {
                 Core(GameConfig.GameVersions.EDU, new[] { "", "m01level01" }, new[] { "m01level02" });
-                win = Hud<WinConditions>();
-                scottie = Player(null, Direction.North, typeof(Move), typeof(Turn), typeof(Check), typeof(Pick), typeof(Use));
-                gold = Tile("zloto", "ObjectGold", null, 0, 1);
-                gold.isPickable = true;
-                rock = Tile("rock", "Untagged", null, 0, 2);
-                rock.isObstacle = true;
-                cross = Tile("iks", "ObjectX", null, 2, 1);
-                cross.isCheckpoint = true;
-                lever = Tile("latarnia", "ObjectLever", null, 2, 2);
-                lever.gameObject.AddComponent<Animator>();
-                lever.gameObject.AddComponent<Observable>().observers = new System.Collections.Generic.List<Observer>();
-                lever.isActionable = true;
-                win.player = scottie;
-                win.positions.Add(cross.gameObject);
-                win.checkObjectsFlag = true;
-                win.objects = new[] { gold.gameObject, cross.gameObject, lever.gameObject };
-                win.checkRequiredMarkersFlag = true;
-                win.reqIf = 1;
-                win.threshold2stars = 9;
-                win.threshold3stars = 5;
-                functions = Go("Functions").AddComponent<FunctionController>();
-                functions.functionButtons = Go("FunctionButtons");
-                functions.scannedVisPanel = Go("ScannedBlocks", null, null, typeof(RectTransform));
-                functions.buttons = Enumerable.Range(0, 3).Select(i => Go("Function" + i, null, null, typeof(Image)).AddComponent<Button>()).ToArray();
+                BuildLevel();
             });
             EngineHost.OpenScene("m01level01");
             EngineHost.Step();
-            // the account chosen in the main menu
-            AccountsManager.instance.accounts.accounts.Add(new Account("Ala", "Ala.xml"));
-            ResultsManager.instance.CreateAccountProgressFile("Ala", 0);
-            ResultsManager.instance.LoadResultsForAccount("Ala");
+            ChooseAccount();
             // what UILoader does once the loading screen is gone
             win.Init();
             foreach (var controller in Object.FindObjectsOfType<OrderController>()) controller.Init();
             Commander.Init();
         }
 
+        // the account chosen in the main menu
+        static void ChooseAccount()
+        {
+            AccountsManager.instance.accounts.accounts.Add(new Account("Ala", "Ala.xml"));
+            ResultsManager.instance.CreateAccountProgressFile("Ala", 0);
+            ResultsManager.instance.LoadResultsForAccount("Ala");
+        }
+
         bool Ended() { return Popup.winPanel.activeSelf || Popup.losePanel.activeSelf; }
+
+        static bool Loading() { return SceneManager.GetSceneByName(LoadingSceneManager.LOADING_SCENE_NAME).IsValid(); }
+
+        // Under the Player's scenes: the world map's task popup opens the level with its music, the level is the
+        // first scene made active after the loading screen, so UILoader initialises it, and the program plays.
+        [Fact]
+        public void ATaskOpenedOnTheWorldMapPlaysItsMusicAndItsLevelInitialisesAndPlays()
+        {
+            TaskPopupController task = null;
+            TaskInfoManager info = null;
+            EngineHost.RegisterScene(LoadingSceneManager.WORLD_MAP_SCENE_NAME, () =>
+            {
+                task = Go("TaskPopup").AddComponent<TaskPopupController>();
+                task.TaskInfoText = Go("TaskText").AddComponent<Text>();
+                task.OpenTaskButton = Go("OpenTask").AddComponent<Button>();
+            });
+            EngineHost.RegisterScene("m01level01", BuildLevel);
+            EngineHost.RegisterScene(LoadingSceneManager.LEVEL_UI_SCENE_NAME, () =>
+            {
+                Go("UILoader").AddComponent<UILoader>();
+                info = Go("TaskInfo", null, null, typeof(Text)).AddComponent<TaskInfoManager>();
+                info.text = info.GetComponent<Text>();
+                Go("Tutorials").AddComponent<TutorialManager>();
+                Go("Tutorial").AddComponent<Tutorial>();
+                var frame = Go("Frame", null, null, typeof(Image)).AddComponent<ImageChoosen>();
+                frame.GuiFrame = frame.GetComponent<Image>();
+                frame.GuiCharacterIcon = Go("Character").AddComponent<Image>();
+                frame.mainCamera = Go("Camera").AddComponent<Camera>();
+                frame.frames = frame.characters = new[] { "Blank" };
+                frame.backgroundColor = new[] { Color.white };
+            });
+            using (new Accounts.LocalServers("{\"accounts\":[]}", Path.Combine(DataFolder, "updates")))
+            {
+                global::Player.OpenStartingScene();
+                Until(() => LicenceManager.instance != null && LicenceManager.instance.ActivationButton.activeSelf);
+            }
+            ChooseAccount();
+            LoadingSceneManager.instance.LoadWorldMap();
+            Assert.True(EngineHost.StepUntil(() => task != null && !Loading()));
+
+            task.OpenTaskPopup(1, 1);
+            task.OpenTaskButton.onClick.Invoke();
+            var music = BackgroundAudio.instance;
+            Assert.Same(music.modulesBackgroundAudio[4], music.GetComponents<AudioSource>()[0].clip);
+            Assert.True(EngineHost.StepUntil(() => info != null && !Loading()));
+            Assert.Equal("Module 1 Task 1", info.text.text);
+
+            Execute(R(BEGIN), R(STEP, D1), R(PICK_UP), R(IF, IN_FRONT, OBSTACLE), R(TURN_RIGHT), R(END_BLOCK), R(STEP, D2), R(ACTIVATE), R(END));
+            Assert.True(EngineHost.StepUntil(Ended, 3000, 0.05f));
+            Assert.True(Popup.winPanel.activeSelf);
+            Assert.Equal(2, ResultsManager.instance.GetStarCountForLevel("m01level01"));
+            Assert.Empty(EngineHost.Errors);
+        }
 
         [Fact]
         public void ProgramWalksPicksChecksAndUsesThenEarnsStarsSavedForTheAccount()

@@ -28,27 +28,22 @@ namespace Tests.Game
             return go;
         }
 
-        // The edition's configs (as GameConfigManager holds them in every scene), the translator, sounds and the speed button.
+        // The edition's configs (as GameConfigManager holds them in every scene), the translator, sounds and accounts.
         protected static GameConfig Core(GameConfig.GameVersions version, params string[][] modules)
         {
-            var config = ScriptableObject.CreateInstance<GameConfig>();
+            var config = ShippedBlocks();
             config.GameVersion = version;
-            config.BlocksManager = Resources.Load<BlocksManager>("BlocksManager");
             config.ModulesConfiguration = modules.Select(m => new GameConfig.ModuleConfiguration { module = m }).ToArray();
-            var manager = Add<GameConfigManager>();
-            manager.GameConfig = config;
-            manager.BlockConfig = Resources.Load<BlockLocalizeConfig>("BlockLocalizeConfig");
-            Add<Translator>();
             Go("Audio", null, null, typeof(AudioSource), typeof(AudioSource), typeof(AudioSource), typeof(GeneralAudio));
-            Go("Speed", null, null, typeof(Image)).AddComponent<AccelerationManager>().ButtonSprites = new Sprite[1];
             Add<AccountsManager>();
             Add<ResultsManager>();
             return config;
         }
 
-        // Commander, result window, command list, objects panel (under levelUI when given) and the win check.
+        // Commander, result window, command list, objects panel (under levelUI when given), speed button and the win check.
         protected T Hud<T>(Transform levelUI = null) where T : WinConditions
         {
+            Go("Speed", null, null, typeof(Image)).AddComponent<AccelerationManager>().ButtonSprites = new Sprite[1];
             Commander = Go("Commander", "Commander").AddComponent<Commander>();
             Commander.pauseButton = Go("Pause");
             Commander.stopButton = Go("Stop");
