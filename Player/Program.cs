@@ -91,11 +91,14 @@ public static class Player
     }
 
     /// <summary>Only what the licence check and the opening of its popup look up: the canvas tagged "Canvas" with
-    /// MainPanel/ActivateButton, the activation popup, and LicenceManager, which outlives the menu for later scenes.</summary>
+    /// MainPanel/ActivateButton and its ActivateButtonController, the activation popup, and LicenceManager, built
+    /// once: it outlives the menu for later scenes.</summary>
     public static void BuildMainMenu()
     {
         var canvas = new GameObject("Canvas", typeof(Canvas)) { tag = "Canvas" };
-        var activateButton = Child("ActivateButton", Child("MainPanel", canvas), false);
+        var activateButton = Child("ActivateButton", Child("MainPanel", canvas));
+        activateButton.AddComponent<Image>();
+        activateButton.AddComponent<Button>().onClick.AddListener(activateButton.AddComponent<ActivateButtonController>().ShowActivationPopup);
 
         var popup = Child("ActivationPopup", canvas, false).AddComponent<LicenceActivationPopupController>();
         popup.gameObject.AddComponent<CanvasGroup>();
@@ -109,6 +112,8 @@ public static class Player
         popup.HomeActivationBoxes = Child("HomeBoxes", popup.gameObject);
         popup.LabActivationBoxes = Child("LabBoxes", popup.gameObject);
 
+        if (LicenceManager.instance != null)
+            return;
         var licence = Singleton<LicenceManager>();
         licence.BlockModulesWhenNotActivated = true;
         licence.ActivationButton = activateButton;

@@ -12,9 +12,9 @@ namespace Tests.Accounts
         {
             Start();
             var licence = LicenceManager.instance;
-            Until(() => ActivateButton.activeSelf);
-            // not activated: the popup opens over the hidden main panel
-            Assert.True(Popup.gameObject.activeSelf);
+            Until(() => Popup.gameObject.activeSelf);
+            // not activated: the popup opens over the hidden main panel, the Activate button shows
+            Assert.True(ActivateButton.activeSelf);
             Assert.False(MainPanel.activeSelf);
             Assert.Equal(LicenceManager.LicenceVersions.SAMPLE, licence.LicenceVersion);
             Assert.Equal("SAMPLE", EncryptedPlayerPrefs.GetString("LicenceVersion", null));

@@ -105,7 +105,7 @@ namespace Tests.Game
             using (new Accounts.LocalServers("{\"accounts\":[]}", Path.Combine(DataFolder, "updates")))
             {
                 global::Player.OpenStartingScene();
-                Until(() => LicenceManager.instance != null && LicenceManager.instance.ActivationButton.activeSelf);
+                Until(() => Object.FindObjectOfType<LicenceActivationPopupController>() != null);
             }
             ChooseAccount();
             LoadingSceneManager.instance.LoadWorldMap();

@@ -19,7 +19,7 @@ namespace Tests.Start
             using (new LocalServers("{\"accounts\":[]}", Path.Combine(DataFolder, "updates")))
             {
                 Player.OpenStartingScene();
-                Until(() => LicenceManager.instance != null && LicenceManager.instance.ActivationButton.activeSelf
+                Until(() => UnityEngine.Object.FindObjectOfType<LicenceActivationPopupController>() != null
                     && !SceneManager.GetSceneByName("LoadingScreen").IsValid());
             }
 
@@ -39,6 +39,17 @@ namespace Tests.Start
             Assert.False(GameObject.FindGameObjectWithTag("Canvas").transform.Find("MainPanel").gameObject.activeSelf);
             Assert.False(licence.AllowOpenModuleOrLevel(1, 5));
             Assert.False(licence.AllowOpenModuleOrLevel(2, 1));
+
+            // back to the main menu the game's way: the one LicenceManager stays, the new menu's Activate button shows and opens the popup
+            var menu = GameObject.FindGameObjectWithTag("Canvas");
+            LoadingSceneManager.instance.LoadMainMenu(0f);
+            Until(() => GameObject.FindGameObjectWithTag("Canvas") != menu && !SceneManager.GetSceneByName("LoadingScreen").IsValid());
+            Assert.Empty(EngineHost.Errors);
+            Assert.Same(licence, LicenceManager.instance);
+            var activateButton = GameObject.FindGameObjectWithTag("Canvas").transform.Find("MainPanel/ActivateButton").gameObject;
+            Assert.True(activateButton.activeSelf);
+            activateButton.GetComponent<Button>().onClick.Invoke();
+            Assert.True(UnityEngine.Object.FindObjectOfType<LicenceActivationPopupController>().gameObject.activeSelf);
 
             // BEGIN, TURN_LEFT, END in the shipped block IDs.
             Translator.instance.Program = new[] { new[] { 1 }, new[] { 6 }, new[] { 2 } };
