@@ -97,8 +97,9 @@ public static class Player
     {
         var canvas = new GameObject("Canvas", typeof(Canvas)) { tag = "Canvas" };
         var activateButton = Child("ActivateButton", Child("MainPanel", canvas));
-        activateButton.AddComponent<Image>();
-        activateButton.AddComponent<Button>().onClick.AddListener(activateButton.AddComponent<ActivateButtonController>().ShowActivationPopup);
+        var activateController = activateButton.AddComponent<ActivateButtonController>();
+        activateButton.AddComponent<Image>(); // with the Button, what the controller's disable and fade read
+        activateButton.AddComponent<Button>().onClick.AddListener(activateController.ShowActivationPopup);
 
         var popup = Child("ActivationPopup", canvas, false).AddComponent<LicenceActivationPopupController>();
         popup.gameObject.AddComponent<CanvasGroup>();
