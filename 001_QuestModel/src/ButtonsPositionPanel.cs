@@ -35,8 +35,9 @@ public class ButtonsPositionPanel : MonoBehaviour {
 
     void OnEnable()
     {
-        // Shows the saved choice, but chosenConfiguration stays 0 until one is picked, so save()
-        // without a pick stores 0.
+        // Shows the saved choice and starts chosenConfiguration from it, so save() without a pick
+        // keeps it.
+        chosenConfiguration = PreferenceManager.instance.GetAccountPref("ScanButtonsPositionsIndex");
         if (PreferenceManager.instance.GetAccountPref("ScanButtonsPositionsIndex") == 0)
         {
             leftBackground.color = ActiveColor;
