@@ -359,9 +359,9 @@ public class CalibrateCameraPanel : MonoBehaviour
     private void destroyNativeObjects()
     {
         disposeAndNullify(ref detector);
-        disposeAndNullify(ref detector);
+        disposeAndNullify(ref detectedMarkers);
         disposeAndNullify(ref sorter);
-        disposeAndNullify(ref detector);
+        disposeAndNullify(ref sortedMarkers);
     }
 
     /// <summary>
