@@ -290,6 +290,7 @@ public class DOJOQuestElementsView : ViewSingleton<DOJOQuestElementsView>
 	{
 		if(((view as ListItem).IsDisabled))
 		{
+			DOJOEdytorView.DragedUIQuestMapItemGroup = null;
 			return;
 		}
 
@@ -315,7 +316,7 @@ public class DOJOQuestElementsView : ViewSingleton<DOJOQuestElementsView>
 		UIQuestObjectsList.GetComponentInChildren<ScrollRect>().GetComponent<EventTrigger>().triggers.Clear();
 		DOJOEdytorView.SelectedQuestObjectDirection.Direction = Direction.North;
 		DOJOEdytorView.SelectedQuestElementLength.Len = 2;
-		DOJOEdytorView.SelectedQuestObjectTrackCount.Len = 2;
+		DOJOEdytorView.SelectedQuestObjectTrackCount.Len = 1;
 
 		// The panel width is in canvas reference pixels, so it is scaled to screen pixels before
 		// comparing with the mouse. Example: 260*1920/1280 = 390, so on a 1920 px screen the grid
@@ -354,7 +355,7 @@ public class DOJOQuestElementsView : ViewSingleton<DOJOQuestElementsView>
 			}
 	  		DOJOEdytorView.OnLevelModified.Invoke(false, false);
 	  	}
-	  	else if(DOJOEdytorView.DragedUIQuestMapItemGroup.SelectedUIQuestMapItem.Type == typeof(QuestModel.QuestMapConveyor) || DOJOEdytorView.DragedUIQuestMapItemGroup.SelectedUIQuestMapItem.Type == typeof(QuestModel.QuestMapTrack))
+	  	else if(DOJOEdytorView.DragedUIQuestMapItemGroup != null && (DOJOEdytorView.DragedUIQuestMapItemGroup.SelectedUIQuestMapItem.Type == typeof(QuestModel.QuestMapConveyor) || DOJOEdytorView.DragedUIQuestMapItemGroup.SelectedUIQuestMapItem.Type == typeof(QuestModel.QuestMapTrack)))
 		{
 			DOJOEdytorView.ColorCrossPosibleItemPlacement();
 
