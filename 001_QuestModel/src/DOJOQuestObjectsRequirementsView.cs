@@ -336,7 +336,8 @@ public class DOJOQuestObjectsRequirementsView : ViewSingleton<DOJOQuestObjectsRe
         if(item != null)
         {
             item.Count.Value --;
-            item.Required.Value --;
+            if (item.Required.Value > 0)
+                item.Required.Value --;
 
             this.ObjectsRequirementsItems.ItemModified(item, "Count");
             this.ObjectsRequirementsItems.ItemModified(item, "Required");
