@@ -59,7 +59,7 @@ public static class DetectMode
             return false;
         }
 
-        return GetSystemMetrics(SystemMetric.SM_SYSTEMDOCKED) == DOCKED_MODE ? true : false;
+        return GetSystemMetrics(SystemMetric.SM_SYSTEMDOCKED) == DOCKED_MODE ? false : true;
     }
 
 }
