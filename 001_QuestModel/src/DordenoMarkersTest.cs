@@ -91,6 +91,10 @@ public class DordenoMarkersTest : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // The camera reports its real size only once frames arrive, so scale and offset follow it.
+        gameObject.transform.localScale = new Vector3(wctex.width / 100f, wctex.height / 100f, 1);
+        offset = new Vector2(-wctex.width / 2, -wctex.height / 2);
+
         // The three lists are reused every frame rather than reallocated, and are disposed in
         // OnDestroy.
         scanner.Scan(wctex, LineOrder.BottomTop, tokens, markers, map);
