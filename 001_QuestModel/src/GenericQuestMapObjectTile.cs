@@ -8,6 +8,8 @@ public class GenericQuestMapObjectTile : AbstractQuestMapObjectTile
 
     private const float HillOffset = .15f;
 
+    private UnityEvent<Vector2Int> terrainChangedEvent;
+
     public GenericQuestMapObjectTile() : base() { }
 
     protected override void OnQuestMapObjectBound()
@@ -17,12 +19,24 @@ public class GenericQuestMapObjectTile : AbstractQuestMapObjectTile
 
         // Any terrain change refreshes, as the signal gives no level and the object's level may
         // have changed.
-        questMap.onTerrainTileChanged.AddListener(delegate (Vector2Int pos) {
-            // Signal hasn't allowed to pass terrain level in case of deleting (in such case nothing changed)
-            RefreshPosition(); 
-        });
+        if (terrainChangedEvent != null)
+        { terrainChangedEvent.RemoveListener(OnTerrainTileChanged); }
+        terrainChangedEvent = questMap.onTerrainTileChanged;
+        terrainChangedEvent.AddListener(OnTerrainTileChanged);
 
         questMapObject.onPositionChanged.AddListener(RefreshPosition);
+    }
+
+    private void OnTerrainTileChanged(Vector2Int pos)
+    {
+        // Signal hasn't allowed to pass terrain level in case of deleting (in such case nothing changed)
+        RefreshPosition();
+    }
+
+    private void OnDestroy()
+    {
+        if (terrainChangedEvent != null)
+        { terrainChangedEvent.RemoveListener(OnTerrainTileChanged); }
     }
 
     protected void RefreshPosition()
