@@ -66,9 +66,12 @@ public class LeaveTestOrder : OrderComponent, IQuestMapObjectAware
 
             // Try opposite direction.
             bridge.RotateRight();
+            bridge.RotateRight();
             if (questMap.CanBePlacedAt(position, bridge)){
                 return true;
             }
+            bridge.RotateRight();
+            bridge.RotateRight();
         }
 
         return false;
