@@ -231,6 +231,7 @@ public class LoadingSceneManager : Singleton<LoadingSceneManager>
         // Each scene is made active as it finishes, so with several the first listed is the first made
         // active after the loading screen.
         SceneManager.SetActiveScene(SceneManager.GetSceneByName(scene));
+        loadingProgress += (0.9f / (float)numberOfScenes - previousProgress);
         loadingProgress += 0.1f;
 
         yield return null;
