@@ -176,6 +176,7 @@ public class MakePhotoTutorialSceneController : MonoBehaviour {
     /// Nothing opens before the first sibling, so the tutorial just closes.
     /// </summary>
     void LoadPrevScene() {
+        MoveButtonPhotoToInitialPosition();
         this.gameObject.SetActive(false);
         if (this.transform.GetSiblingIndex() > 0) {
             this.transform.parent.GetChild(this.transform.GetSiblingIndex() - 1).gameObject.SetActive(true);
@@ -186,6 +187,7 @@ public class MakePhotoTutorialSceneController : MonoBehaviour {
     /// Hiding the parent closes the whole tutorial, not only this step.
     /// </summary>
     void CancelTutorialFromScene() {
+        MoveButtonPhotoToInitialPosition();
         this.gameObject.SetActive(false);
         this.transform.parent.gameObject.SetActive(false);
     }
