@@ -383,7 +383,7 @@ public class MarkersTest : MonoBehaviour
                         // For BigWater the track is never added as an object; each cell of its
                         // boundary is painted as water instead. The boundary is taken relative to
                         // qmo.position, which this method never sets.
-                        foreach (Vector2Int temp in ((QuestMapTrack)qmo).GetBoundariesRelativeTo(qmo.position).allPositionsWithin)
+                        foreach (Vector2Int temp in ((QuestMapTrack)qmo).GetBoundariesRelativeTo(FlipYPosition(position)).allPositionsWithin)
                         {
                             if (Quest.GetQuestMap().GetTerrainTileAt(temp).GetType() != qmo2.GetType() && Quest.GetQuestMap().CanFillTerrainArea(new RectInt(temp, new Vector2Int(1, 1)), qmo2))
                             {
@@ -577,15 +577,15 @@ public class MarkersTest : MonoBehaviour
                     }
                     else if (Quest.GetQuestMap().GetObjectsAt(FlipYPosition(bt.Position)).Where(x => x.GetType() != GetParsedType(bt.Type)).Count() > 0)
                     {
-                        // Orientation -1 is passed because the direction only matters when adding.
-                        ChangeObjects(bt.Type, bt.Position, -1, ActionType.Remove);
+                        // The token's orientation is passed so removal uses the same cell as adding.
+                        ChangeObjects(bt.Type, bt.Position, bt.Orientation, ActionType.Remove);
                         ChangeObjects(bt.Type, bt.Position, bt.Orientation, ActionType.Add);
                     }
                 }
 
                 // Objects whose cell no longer has a token are removed, one per cell per pass. If
                 // a cell has several objects, the rest are removed on later passes.
-                temp = BASICTokens.Select(z => FlipYPosition(z.Position)).Distinct().ToList();
+                temp = BASICTokens.SelectMany(z => new[] { FlipYPosition(z.Position), FlipYPosition(GetPlacedPosition(z)) }).Distinct().ToList();
                 temp2 = Quest.GetQuestMap().GetAllObjects().Where(x => !temp.Contains(x.position)).Select(x => x.position).ToList();
                 {
                     changesCount = 0;
@@ -661,6 +661,28 @@ public class MarkersTest : MonoBehaviour
         // count.
         var newPos = new Vector2Int(position.x, CurrentGridSize.x - position.y - 1);
         return newPos;
+    }
+    private Vector2Int GetPlacedPosition(BasicToken bt)
+    {
+        // Large-board tokens place their track shifted by 4 along their facing, as in ChangeObjects.
+        if (bt.Type != BasicTokenType.BigPlayground)
+        {
+            return bt.Position;
+        }
+        Direction direction = ParsedTrackDirecton(bt.Orientation);
+        if (direction == Direction.West)
+        {
+            return bt.Position + new Vector2Int(4, 0);
+        }
+        if (direction == Direction.East)
+        {
+            return bt.Position + new Vector2Int(-4, 0);
+        }
+        if (direction == Direction.South)
+        {
+            return bt.Position + new Vector2Int(0, -4);
+        }
+        return bt.Position + new Vector2Int(0, 4);
     }
     public Vector2Int FlipBackYPosition(Vector2Int position)
     {
