@@ -74,9 +74,8 @@ public class ModuleInfo : MonoBehaviour
                     maps[i].color = NormalColor;
                 }
 
-                // Rotate adds to the current rotation, so re-enabling turns markers again from
-                // their previous angle.
-                maps[i].transform.Rotate(Vector3.back, angle * i);
+                // The rotation is set outright, so re-enabling leaves markers at the same angle.
+                maps[i].transform.localRotation = Quaternion.AngleAxis(angle * i, Vector3.back);
 
                 // Angle is measured clockwise from the top, since sine gives x and cosine gives y.
                 maps[i].rectTransform.anchoredPosition = getPositionOnRing(2 * Mathf.PI * i / results.Count, R);
