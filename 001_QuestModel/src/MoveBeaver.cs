@@ -56,6 +56,7 @@ public class MoveBeaver : OrderComponent
                 // The trampoline is not snapped at the end; it stays where the last lerp frame
                 // left it.
                 moveTrampoline = false;
+                moveScottie = false;
 
                 isMoving = false;
                 character.doInteractions(hits);
