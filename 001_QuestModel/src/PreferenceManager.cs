@@ -91,6 +91,7 @@ public class PreferenceManager : Singleton<PreferenceManager>
 
     public int GetAccountPref(string key)
     {
-        return Singleton<ResultsManager>.instance.udata.userPrefs.Find(item => item.key == key).value;
+        UserPreference pref = Singleton<ResultsManager>.instance.udata.userPrefs.Find(item => item.key == key);
+        return pref != null ? pref.value : default(int);
     }
 }
