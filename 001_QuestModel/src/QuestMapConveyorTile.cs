@@ -16,8 +16,8 @@ public class QuestMapConveyorTile : AbstractQuestMapObjectTile
     }
 
     /// <summary>
-    /// This runs again on every state change, so each call adds another observer entry to the
-    /// activator.
+    /// This runs again on every state change; the conveyor is added to the activator's observers
+    /// only once.
     /// </summary>
     protected void Refresh()
     {
@@ -38,7 +38,11 @@ public class QuestMapConveyorTile : AbstractQuestMapObjectTile
             // to it if it has none.
             var q = questSceneBuilder.FindQuestMapObjectGOs(questMapConveyor.GetActivator())[0];
             var observable = q.GetComponent<Observable>() ?? q.AddComponent<Observable>();
-            observable.observers.Add(gameObject.GetComponent<DumpObserver>());
+            var observer = gameObject.GetComponent<DumpObserver>();
+            if (!observable.observers.Contains(observer))
+            {
+                observable.observers.Add(observer);
+            }
         }
 
         if (questMapConveyor.HasActivator() && GetTileOffset() == Vector2Int.zero)
