@@ -306,6 +306,7 @@ namespace UnityEngine
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
+        public bool IsChildOf(Transform parent) { for (var t = this; t != null; t = t.parentT) if (t == parent) return true; return false; }
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public int GetSiblingIndex() => parentT != null ? parentT.children.IndexOf(this) : Engine.objects.Where(o => o.transform.parentT == null).ToList().IndexOf(go);
         public void SetSiblingIndex(int index)

@@ -157,6 +157,8 @@ namespace Tests.Game
             var track = new QuestMapTrack(QuestMapTrack.Slot.A, Direction.East, 1, 2);
             map.AddObject(P(1, 2), track);
             builder.SetQuest(quest, true);
+            // set again, as the editor does on each load: changes are still built once
+            builder.SetQuest(quest, true);
             builder.BuildAll();
             Assert.Equal(2, builder.FindQuestMapObjectGOs(track).Count);
 

@@ -36,22 +36,29 @@ namespace QuestModel
          */
         public void SetQuest(Quest quest, bool followQuestChanges = true)
         {
-            // Listeners are added on every call with followQuestChanges and never removed, so
-            // reusing this builder with the same quest adds another set of handlers each time, and
-            // each map change is then handled once per set.
+            // Listeners of the previously set quest are removed before new ones are added, so
+            // only the current quest drives this scene and each map change is handled once.
+            if (this.quest != null)
+            {
+                QuestMap oldMap = this.quest.GetQuestMap();
+                oldMap.onTerrainTileChanged.RemoveListener(RebuildTerrainTile);
+                oldMap.onObjectAdded.RemoveListener(BuildObject);
+                oldMap.onObjectRemoved.RemoveListener(RemoveObject);
+                oldMap.onObjectSizeChanged.RemoveListener(RebuildObject);
+            }
             this.quest = quest;
             if (followQuestChanges == true)
             {
                 /* notion: changes from the UI modify the quest.Map object, e.g. adding a tile or changing an object, etc. */
-                quest.GetQuestMap().onTerrainTileChanged.AddListener(delegate (Vector2Int p) { RebuildTerrainTile(p); });
+                quest.GetQuestMap().onTerrainTileChanged.AddListener(RebuildTerrainTile);
                 // An added object is built on its own; win conditions and the player's inventory
                 // are not refreshed here, only BuildAll or BuildInventory and UpdateWinConditions
                 // do that.
-                quest.GetQuestMap().onObjectAdded.AddListener(delegate (QuestMapObject obj) { BuildObject(obj); });
-                quest.GetQuestMap().onObjectRemoved.AddListener(delegate (QuestMapObject obj) { RemoveObject(obj); });
+                quest.GetQuestMap().onObjectAdded.AddListener(BuildObject);
+                quest.GetQuestMap().onObjectRemoved.AddListener(RemoveObject);
                 // A size change destroys every game object of the object and builds new ones,
                 // because multi-tiled objects get one game object per covered cell.
-                quest.GetQuestMap().onObjectSizeChanged.AddListener(delegate (QuestMapObject obj) { RebuildObject(obj); });
+                quest.GetQuestMap().onObjectSizeChanged.AddListener(RebuildObject);
 
             }
         }
@@ -335,11 +342,25 @@ namespace QuestModel
         }
 
         /// <summary>
-        /// Returns the first Scottie under objectsContainer, or null when the map has none.
+        /// Returns the first Scottie among the currently built objects under objectsContainer, or null when the map has none.
         /// </summary>
         protected Scottie FindPlayer()
         {
-            return objectsContainer.GetComponentInChildren<Scottie>();
+            foreach (List<GameObject> gos in questMapObjectsGOs.Values)
+            {
+                foreach (GameObject go in gos)
+                {
+                    if (go != null && go.transform.IsChildOf(objectsContainer))
+                    {
+                        Scottie player = go.GetComponentInChildren<Scottie>();
+                        if (player != null)
+                        {
+                            return player;
+                        }
+                    }
+                }
+            }
+            return null;
         }
 
         protected List<GameObject> FindRequiredQuestMapObjectGOs()
