@@ -72,7 +72,7 @@ public class QuestPreviewWindow : MonoBehaviour
 
         // Keeps the same level selected after a list change; if it disappeared, the old index is
         // kept and clamped.
-        int questIndex = quests.IndexOf(GetSelectedQuest()) != -1 ? quests.IndexOf(GetSelectedQuest()) : selectedQuestIndex;
+        int questIndex = selectedQuestIndex != -1 && quests.IndexOf(GetSelectedQuest()) != -1 ? quests.IndexOf(GetSelectedQuest()) : selectedQuestIndex;
         this.quests = quests;
         SelectQuest(questIndex);
     }
