@@ -571,7 +571,7 @@ public class UserData
 				{
 						return DecryptAndDeserialize(path, RMCrypto);
 				}
-				catch (XmlException xe)
+				catch (Exception xe) when (xe is XmlException || xe is InvalidOperationException)
 				{
 						// Convert from standard XML to encrypted XML
 						try 

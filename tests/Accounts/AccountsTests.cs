@@ -80,6 +80,21 @@ namespace Tests.Accounts
         }
 
         [Fact]
+        public void APlainXmlSaveIsReadWithItsPreferences()
+        {
+            Start();
+            string path = Path.Combine(Application.persistentDataPath, "Cid.xml");
+            var plain = new UserData();
+            plain.CreateEmptyUserData();
+            plain.userPrefs.Find(p => p.key == "ScanButtonsPositionsIndex").value = 1;
+            using (var file = File.Create(path))
+                new System.Xml.Serialization.XmlSerializer(typeof(UserData)).Serialize(file, plain);
+
+            Assert.Equal(1, UserData.Load(path, "Cid").userPrefs.Find(p => p.key == "ScanButtonsPositionsIndex").value);
+            Assert.False(File.Exists(path + ".backup"));
+        }
+
+        [Fact]
         public void PreferencesAreKeptAcrossRestart()
         {
             Start();
