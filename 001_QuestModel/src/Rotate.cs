@@ -12,6 +12,6 @@ public class Rotate : MonoBehaviour
         float speed = rotationSpeed * Time.deltaTime;
         // Scaled by deltaTime so speed does not depend on frame rate, e.g. 15 at 60 fps adds 0.25
         // degrees per frame.
-        transform.eulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z + speed);
+        transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z + speed);
     }
 }
