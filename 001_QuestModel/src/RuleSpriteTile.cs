@@ -24,6 +24,7 @@ public class RuleSpriteTile : MonoBehaviour, IQuestMapElementAware
 
     public void BindQuestMapElement(QuestMap questMap, QuestMapElement questMapElement, Vector2Int tilePosition)
     {
+        if (this.questMap != null) this.questMap.onChange.RemoveListener(Refresh);
         this.questMap = questMap;
         this.questMapElement = questMapElement;
         this.tilePosition = tilePosition;
@@ -32,6 +33,11 @@ public class RuleSpriteTile : MonoBehaviour, IQuestMapElementAware
         questMap.onChange.AddListener(Refresh);
 
         Refresh();
+    }
+
+    private void OnDestroy()
+    {
+        if (questMap != null) questMap.onChange.RemoveListener(Refresh);
     }
 
     private void Start()
@@ -83,12 +89,12 @@ public class RuleSpriteTile : MonoBehaviour, IQuestMapElementAware
         Sprite selectedSprite = spriteSet.Count > 0 ? spriteSet[Random.Range(0, spriteSet.Count)] : null;
         // A parent with the same number of default sprites shares its index so parent and child
         // show matching variants; otherwise a random index is picked and stored for children.
-        if (RuleSpriteTileParent == null || (RuleSpriteTileParent != null && (RuleSpriteTileParent.defaultSprites.Count == 0 || (RuleSpriteTileParent.defaultSprites.Count != defaultSprites.Count))))
+        if (RuleSpriteTileParent == null || (RuleSpriteTileParent != null && (RuleSpriteTileParent.defaultSprites.Count == 0 || (RuleSpriteTileParent.defaultSprites.Count != defaultSprites.Count))) || RuleSpriteTileParent.RuleSpriteTileIndex >= spriteSet.Count)
             selectedSprite = spriteSet.Count > 0 ? spriteSet[RuleSpriteTileIndex = Random.Range(0, spriteSet.Count)] : null;
         else selectedSprite = spriteSet.Count > 0 ? spriteSet[RuleSpriteTileIndex = RuleSpriteTileParent.RuleSpriteTileIndex] : null;
 
         Sprite selectedActivatedSprite;
-        if (RuleSpriteTileParent == null || (RuleSpriteTileParent != null && (RuleSpriteTileParent.defaultSprites.Count == 0 || (RuleSpriteTileParent.defaultSprites.Count != defaultSprites.Count))))
+        if (RuleSpriteTileParent == null || (RuleSpriteTileParent != null && (RuleSpriteTileParent.defaultSprites.Count == 0 || (RuleSpriteTileParent.defaultSprites.Count != defaultSprites.Count))) || RuleSpriteTileParent.RuleSpriteTileActivatedIndex >= activatedSpriteSet.Count)
             selectedActivatedSprite = activatedSpriteSet.Count > 0 ? activatedSpriteSet[RuleSpriteTileActivatedIndex = Random.Range(0, activatedSpriteSet.Count)] : null;
         else selectedActivatedSprite = activatedSpriteSet.Count > 0 ? activatedSpriteSet[RuleSpriteTileActivatedIndex = RuleSpriteTileParent.RuleSpriteTileActivatedIndex] : null;
 
