@@ -1212,6 +1212,8 @@ namespace SydaVikEditor
                             CurrentDragQuestMapObject, false);
                         }
 
+                        OnLevelModified.Invoke(true, true);
+
                         // With a palette group still selected, the mode goes through Normal and
                         // then Place. Each step fires HandlerEditorModeChange, so the Normal
                         // cleanup runs before the Place setup. Setting Place on its own would be
