@@ -46,6 +46,7 @@ public class WinConditions : MonoBehaviour {
 
     private string notCollectedObjectName = string.Empty;
     private string markersErrorInfo = string.Empty;
+    private HashSet<int> expandingFunctionIds = new HashSet<int>();
 
     /// <summary>
     /// Must run before checkConditions, which uses popup, commandList and blocksManager.
@@ -493,8 +494,19 @@ public class WinConditions : MonoBehaviour {
                 if (blocksManager.isBlockTypeOf(markersStrings[i][j], BlockLocalizeConfig.Blocks.CALL_FUNCTION.ToString()))
                 {
                     // The marker after a call block is taken as the function's name. A function
-                    // that calls itself, directly or through others, would recurse without end.
-                    Add2DArrayToMarkersList(markers, commandList.getFunction(CommandList.getMarkerStringById(markersStrings[i][j+1])));
+                    // already being expanded on the current call path is not expanded again.
+                    int functionMarkerId = markersStrings[i][j+1];
+                    if (expandingFunctionIds.Add(functionMarkerId))
+                    {
+                        try
+                        {
+                            Add2DArrayToMarkersList(markers, commandList.getFunction(CommandList.getMarkerStringById(functionMarkerId)));
+                        }
+                        finally
+                        {
+                            expandingFunctionIds.Remove(functionMarkerId);
+                        }
+                    }
                 }
             }
         }

@@ -210,6 +210,22 @@ namespace Tests.Game
         }
 
         [Fact]
+        public void AFunctionThatCallsItselfIsCountedOnceForTheStars()
+        {
+            OpenLevel();
+            win.threshold2stars = 20;
+            // A calls itself in the else branch, which this level never takes; its if block is the one the level requires
+            Assert.True(Define("A", R(DEFINE, FUN_A), R(STEP, D1), R(PICK_UP), R(IF, IN_FRONT, OBSTACLE), R(TURN_RIGHT),
+                R(ELSE), R(CALL, FUN_A), R(END_BLOCK), R(END_FUNCTION)));
+
+            Execute(R(BEGIN), R(CALL, FUN_A), R(STEP, D2), R(ACTIVATE), R(END));
+            Assert.True(EngineHost.StepUntil(Ended, 3000, 0.05f));
+            Assert.True(Popup.winPanel.activeSelf);
+            Assert.Equal(2, ResultsManager.instance.GetStarCountForLevel("m01level01"));
+            Assert.Empty(EngineHost.Errors);
+        }
+
+        [Fact]
         public void LevelsOpenWhenTheirPrerequisitesHaveResults()
         {
             EngineHost.Build(() => Core(GameConfig.GameVersions.HOME, new[] { "", "m01level01", "m01level01;m01level02" }, new[] { "m01level03", "m01level05" }));

@@ -11,7 +11,7 @@ namespace Tests.Game
     {
         // Block ids of the shipped configuration (BlocksDictionary).
         protected const int BEGIN = 1, END = 2, STEP = 3, PLACE = 4, TURN_LEFT = 6, TURN_RIGHT = 7, PICK_UP = 8, ACTIVATE = 9,
-            IN_FRONT = 14, DEFINE = 22, END_FUNCTION = 24, CALL = 25, IF = 26, REPEAT = 30, END_BLOCK = 32, OBSTACLE = 39,
+            IN_FRONT = 14, DEFINE = 22, END_FUNCTION = 24, CALL = 25, IF = 26, ELSE = 28, REPEAT = 30, END_BLOCK = 32, OBSTACLE = 39,
             FUN_A = 45, FUN_B = 46, FUN_C = 47, D1 = 49, D2 = 50;
         protected static int[] R(params int[] blocks) { return blocks; }
 
