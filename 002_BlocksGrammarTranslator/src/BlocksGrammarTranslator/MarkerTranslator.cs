@@ -220,17 +220,18 @@ namespace BlocksGrammarTranslator
 
                 if (command.SelectToken(MARKER_TYPE) != null && command.SelectToken(MARKER_TYPE).ToString() == FUNTION_TYPE)
                 {
-                    // Copying line.Length - 1 items from position i overruns the row when i is
-                    // above 1; the resulting exception is reported as an error in this line.
-                    int[] childLine = new int[line.Length - 1];
+                    // The nested call takes the rest of the row from position i; an exception
+                    // there is reported as an error in this line.
+                    int[] childLine = new int[line.Length - i];
                     try
                     {
-                        Array.Copy(line, i, childLine, 0, line.Length - 1);
+                        Array.Copy(line, i, childLine, 0, line.Length - i);
                         addMethod(childLine, command);
                     }catch(Exception)
                     {
                         errorReporter.reportError(messageTokens["ErrorInLine2"].Replace("{lineNumber}", lineCounter.ToString()), false);
                     }
+                    break;
                 }
                 else
                 {
