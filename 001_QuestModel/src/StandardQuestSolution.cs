@@ -12,6 +12,7 @@ public class StandardQuestSolution : IQuestSolution
     protected Translator translator;
     protected BlocksManager blocksManager;
     protected Dictionary<SolutionBlockType, int> blocksCount;
+    private HashSet<int> expandingFunctionIds = new HashSet<int>();
 
     public StandardQuestSolution(CommandList commandList, Translator translator) {
         this.commandList = commandList;
@@ -82,8 +83,13 @@ public class StandardQuestSolution : IQuestSolution
             for (int colIdx = 0; colIdx < markersStrings[rowIdx].Length; ++colIdx) {
                 markers.Add(markersStrings[rowIdx][colIdx]);
                 if (blocksManager.isBlockTypeOf(markersStrings[rowIdx][colIdx], BlockLocalizeConfig.Blocks.CALL_FUNCTION.ToString())) {
-                    // colIdx + 1 assumes a CALL_FUNCTION marker is never the last one in its row.
-                    Add2DArrayToMarkersList(markers, this.commandList.getFunction(CommandList.getMarkerStringById(markersStrings[rowIdx][colIdx + 1])));
+                    // colIdx + 1 assumes a CALL_FUNCTION marker is never the last one in its row. A
+                    // function already being expanded on the current call path is not expanded again.
+                    int functionMarkerId = markersStrings[rowIdx][colIdx + 1];
+                    if (expandingFunctionIds.Add(functionMarkerId)) {
+                        Add2DArrayToMarkersList(markers, this.commandList.getFunction(CommandList.getMarkerStringById(functionMarkerId)));
+                        expandingFunctionIds.Remove(functionMarkerId);
+                    }
                 }
             }
         }
