@@ -10,13 +10,20 @@ namespace QuestModel
 
         public void SetQuest(Quest quest)
         {
+            // Listeners of the previously set quest are removed before new ones are added, so
+            // calling SetQuest twice on the same map handles each event once.
+            if (this.quest != null)
+            {
+                QuestMap oldMap = this.quest.GetQuestMap();
+                oldMap.onObjectAdded.RemoveListener(OnObjectAdded);
+                oldMap.onObjectRemoved.RemoveListener(OnObjectRemoved);
+                oldMap.onObjectStateChanged.RemoveListener(OnObjectStateChanged);
+            }
             this.quest = quest;
             this.questRequirements = quest.GetRequirements();
-            // Listeners are added on each call and never removed, so calling SetQuest twice on the
-            // same map handles each event twice.
-            quest.GetQuestMap().onObjectAdded.AddListener((QuestMapObject obj) => OnObjectAdded(obj));
-            quest.GetQuestMap().onObjectRemoved.AddListener((QuestMapObject obj) => OnObjectRemoved(obj));
-            quest.GetQuestMap().onObjectStateChanged.AddListener((QuestMapObject obj) => OnObjectStateChanged(obj));
+            quest.GetQuestMap().onObjectAdded.AddListener(OnObjectAdded);
+            quest.GetQuestMap().onObjectRemoved.AddListener(OnObjectRemoved);
+            quest.GetQuestMap().onObjectStateChanged.AddListener(OnObjectStateChanged);
 
             // Set destination requirement, if not any set yet
 
