@@ -71,12 +71,16 @@ public class QuestThumbnail : MonoBehaviour
      **/
     public void SetQuest(Quest quest)
     {
+        // The listener of the previously set quest is removed first, so each change regenerates
+        // the thumbnail once.
+        if (this.quest != null)
+        {
+            this.quest.GetQuestMap().onChange.RemoveListener(RefreshThumbnail);
+        }
         this.quest = quest;
         RefreshThumbnail();
         if(refreshOnQuestChange)
         {
-            // The listener is never removed and is added again on every SetQuest, so repeated
-            // calls make each change regenerate the thumbnail more than once.
             quest.GetQuestMap().onChange.AddListener(RefreshThumbnail);
         }     
     }
