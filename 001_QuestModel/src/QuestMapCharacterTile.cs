@@ -47,6 +47,14 @@ public class QuestMapCharacterTile : AbstractQuestMapObjectTile
        
     }
 
+    private void OnDestroy()
+    {
+        if (questMap != null)
+        {
+            questMap.onChange.RemoveListener(RefreshSinkOrRise);
+        }
+    }
+
     private void Start()
     {
       // Reapplies the sunk flag once the object has started, in case the value set during binding
