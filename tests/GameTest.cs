@@ -23,7 +23,7 @@ namespace Tests
         {
             EngineHost.Reset();
             // the shipped settings of this checkout, wherever the tests were built to
-            EngineHost.ResourcesFolder = Path.Combine(Path.GetDirectoryName(SourceFile()), "..", "001_QuestModel", "Resources");
+            EngineHost.ResourcesFolder = Path.Combine(Path.GetDirectoryName(SourceFile()), "..", "QuestModel", "Resources");
             DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             EngineHost.DataFolder = DataFolder;
             EngineHost.CameraFolder = Path.Combine(DataFolder, "Camera");

@@ -43,7 +43,7 @@ namespace UnityEngine
             get => cameraFolder ?? Environment.GetEnvironmentVariable("ENGINE_CAMERA_DIR") ?? Path.Combine(DataFolder, "Camera");
             set => cameraFolder = value;
         }
-        /// <summary>The game's resources folder. Env ENGINE_RESOURCES_DIR, default: 001_QuestModel/Resources found upward.</summary>
+        /// <summary>The game's resources folder. Env ENGINE_RESOURCES_DIR, default: QuestModel/Resources found upward.</summary>
         public static string ResourcesFolder
         {
             get => resourcesFolder ?? (resourcesFolder = Environment.GetEnvironmentVariable("ENGINE_RESOURCES_DIR") ?? FindResources());
@@ -54,7 +54,7 @@ namespace UnityEngine
             foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
                 for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
                 {
-                    var p = Path.Combine(d.FullName, "001_QuestModel", "Resources");
+                    var p = Path.Combine(d.FullName, "QuestModel", "Resources");
                     if (Directory.Exists(p)) return p;
                 }
             return Path.Combine(Directory.GetCurrentDirectory(), "Resources");
