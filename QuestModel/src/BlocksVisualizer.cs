@@ -16,8 +16,7 @@ public class BlocksVisualizer : MonoBehaviour
     public GameObject blockPrefab; // prefab instantiated for every block
 
     /// <summary>
-    /// Values returned by CheckBlockOffset. The switch and the checks in createProgramInList use
-    /// these numbers directly.
+    /// Values returned by CheckBlockOffset, read by the switch and the checks in createProgramInList.
     /// </summary>
     private const int NO_OFFSET = 0;
     private const int ADD_OFFSET = 1;
@@ -78,19 +77,19 @@ public class BlocksVisualizer : MonoBehaviour
             // indent or reverse indent the next block/command depending on the offset (above), same goes for the prefered indent type on the upcomming lines, add the offset at the end of the line
             switch (blockOffset)
             {
-                case 1: // start of an If-Else or Loop
+                case ADD_OFFSET: // start of an If-Else or Loop
                     ModifyOffset(program[i][0]);
                     break;
                 // The end block moves left of the current indent, then the indent shrinks for
                 // later lines. The Y offset pulls the end line closer to the line above.
-                case 2: // end of the any of the aforementioned
+                case REMOVE_OFFSET: // end of the any of the aforementioned
                     blockPosition.x -= Xindent;
                     ModifyOffset(program[i][0]);
                     blockPosition.y += YEndLoopSpecialOffset;
                     break;
                 // Else and else if move to the outer indent for this line only, since
                 // specialBlocksOffset is unchanged.
-                case 3: // else if or else
+                case TEMPORARY_OFFSET: // else if or else
                     blockPosition.x -= Xindent;
                     blockPosition.y += YElseIfSpecialOffset;
                     break;
@@ -110,7 +109,7 @@ public class BlocksVisualizer : MonoBehaviour
             {
                 // The first block of an else/else if line is raised. The other blocks on that line
                 // are lowered back, so they sit at the normal line height.
-                if (blockOffset == 3)
+                if (blockOffset == TEMPORARY_OFFSET)
                 {
                     blockPosition.y -= YElseIfSpecialOffset;
                 }
@@ -118,7 +117,7 @@ public class BlocksVisualizer : MonoBehaviour
                 blockPosition.x += (newList[newList.Count - 1].transform as RectTransform).rect.width + BlocksGapX;
                 // add the block
                 AddBlock(program[i][j], newList);
-                if (blockOffset == 3)
+                if (blockOffset == TEMPORARY_OFFSET)
                 {
                     blockPosition.y += YElseIfSpecialOffset;
                 }
@@ -129,7 +128,7 @@ public class BlocksVisualizer : MonoBehaviour
             // and the y offset should move down for the next line
             blockPosition.y -= (newList[LoopCommandIndex].transform as RectTransform).rect.height + BlocksGapY;
             // lastly add an additional offset if the last command is not the end of a function
-            if (blockOffset == 1 || blockOffset == 3)
+            if (blockOffset == ADD_OFFSET || blockOffset == TEMPORARY_OFFSET)
             {
                 blockPosition.y -= YLoopIfElseElseIfDefineSpecialOffset;
             }
@@ -164,7 +163,7 @@ public class BlocksVisualizer : MonoBehaviour
     private void AddBlock(int id, List<GameObject> newList)
     {
         string text = bd.getBlockNameById(id);
-        GameObject block = Instantiate(blockPrefab, BlocksContainer.transform) as GameObject;
+        GameObject block = Instantiate(blockPrefab, BlocksContainer.transform);
         var blockLocalizeComponent = block.GetComponent<BlockLocalize>();
         // Enum.Parse throws if the block name is not a member of Blocks, and a null name from an
         // unknown id also throws.
@@ -262,36 +261,36 @@ public class BlocksVisualizer : MonoBehaviour
     {
         if (bd.isBlockTypeOf(id, BlockLocalizeConfig.Blocks.IF.ToString()))
         {
-            return 1;
+            return ADD_OFFSET;
         }
         if (bd.isBlockTypeOf(id, BlockLocalizeConfig.Blocks.REPEAT.ToString()))
         {
-            return 1;
+            return ADD_OFFSET;
         }
         if (bd.isBlockTypeOf(id, BlockLocalizeConfig.Blocks.REPEAT_WHILE.ToString()))
         {
-            return 1;
+            return ADD_OFFSET;
         }
         if (bd.isBlockTypeOf(id, BlockLocalizeConfig.Blocks.DEFINE_FUNCTION.ToString()))
         {
-            return 1;
+            return ADD_OFFSET;
         }
 
         if (bd.isBlockTypeOf(id, BlockLocalizeConfig.Blocks.END_IF_REPEAT.ToString()))
         {
-            return 2;
+            return REMOVE_OFFSET;
         }
         if (bd.isBlockTypeOf(id, BlockLocalizeConfig.Blocks.ELSE_IF.ToString()) ||
             bd.isBlockTypeOf(id, BlockLocalizeConfig.Blocks.ELSE.ToString()))
         {
-            return 3;
+            return TEMPORARY_OFFSET;
         }
         if (bd.isBlockTypeOf(id, BlockLocalizeConfig.Blocks.END_FUNCTION.ToString()))
         {
-            return 2;
+            return REMOVE_OFFSET;
         }
         
-        return 0;
+        return NO_OFFSET;
     }
 
     // compares the program with the one visualized last and remembers it
