@@ -145,20 +145,18 @@ public class WinConditions : MonoBehaviour {
 
                 //decide parameters of display win window which type to be shown
                 string loseTitle;
-                string loseContent;
-                bool btnLabel;
-                bool sad;
+                bool playLoseSound;
+                bool showRunAgainButton;
 
                 // Names are matched by substring, so a new object kind needs its name fragment
                 // added here or it only logs a warning and shows no popup.
                 if (notCollectedObjectName.Contains("iks"))
                 {
                     loseTitle = ScriptLocalization.Popup_Lose_WinConditions.NeedToGoThroughX;
-                    loseContent = string.Empty;
-                    btnLabel = true;
-                    sad = true;
+                    playLoseSound = true;
+                    showRunAgainButton = true;
 
-                    popup.ShowLoseWindow(loseTitle, btnLabel, sad);
+                    popup.ShowLoseWindow(loseTitle, playLoseSound, showRunAgainButton);
                 }
                 else if (notCollectedObjectName.Contains("slimak") ||
                          notCollectedObjectName.Contains("pioro") ||
@@ -169,47 +167,42 @@ public class WinConditions : MonoBehaviour {
                          )
                 {
                     loseTitle = ScriptLocalization.Popup_Lose_WinConditions.NeedCollectObjects;
-                    loseContent = string.Empty;
-                    btnLabel = true;
-                    sad = true;
+                    playLoseSound = true;
+                    showRunAgainButton = true;
 
-                    popup.ShowLoseWindow(loseTitle, btnLabel, sad);
+                    popup.ShowLoseWindow(loseTitle, playLoseSound, showRunAgainButton);
                 }
                 else if (notCollectedObjectName.Contains("latarnia"))
                 {
                     loseTitle = ScriptLocalization.Popup_Lose_WinConditions.NeedTurnOnLighthouses;
-                    loseContent = string.Empty;
-                    btnLabel = true;
-                    sad = true;
+                    playLoseSound = true;
+                    showRunAgainButton = true;
 
-                    popup.ShowLoseWindow(loseTitle, btnLabel, sad);
+                    popup.ShowLoseWindow(loseTitle, playLoseSound, showRunAgainButton);
                 }
                 else if (notCollectedObjectName.Contains("zwirek"))
                 {
                     loseTitle = ScriptLocalization.Popup_Lose_WinConditions.NeedToBuildRoad;
-                    loseContent = string.Empty;
-                    btnLabel = true;
-                    sad = true;
+                    playLoseSound = true;
+                    showRunAgainButton = true;
 
-                    popup.ShowLoseWindow(loseTitle, btnLabel, sad);
+                    popup.ShowLoseWindow(loseTitle, playLoseSound, showRunAgainButton);
                 }
                 else if (notCollectedObjectName.Contains("sadzonka"))
                 {
                     loseTitle = ScriptLocalization.Popup_Lose_WinConditions.NeedToPlantPlants;
-                    loseContent = string.Empty;
-                    btnLabel = true;
-                    sad = true;
+                    playLoseSound = true;
+                    showRunAgainButton = true;
                     
-                    popup.ShowLoseWindow(loseTitle, btnLabel, sad);
+                    popup.ShowLoseWindow(loseTitle, playLoseSound, showRunAgainButton);
                 }
                 else if(notCollectedObjectName.Contains("rysowanie"))
                 {
                     loseTitle = ScriptLocalization.Popup_Lose_WinConditions.NeedToDrawAllPaths;
-                    loseContent = string.Empty;
-                    btnLabel = true;
-                    sad = true;
+                    playLoseSound = true;
+                    showRunAgainButton = true;
                     
-                    popup.ShowLoseWindow(loseTitle, btnLabel, sad);
+                    popup.ShowLoseWindow(loseTitle, playLoseSound, showRunAgainButton);
                 }
                 else 
                 {
@@ -226,16 +219,16 @@ public class WinConditions : MonoBehaviour {
                 return;
             }
 
-            // This assumes scene names hold a two-digit level number at characters 1 and 2; any
+            // This assumes scene names hold a two-digit module number at characters 1 and 2; any
             // other name makes int.Parse throw.
-            int level = int.Parse(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Substring(1,2));
+            int moduleNumber = int.Parse(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Substring(1,2));
             //ABC
-            if (GameConfigManager.instance.GameConfig.GameVersion == GameConfig.GameVersions.ABC && level == 2)
+            if (GameConfigManager.instance.GameConfig.GameVersion == GameConfig.GameVersions.ABC && moduleNumber == 2)
             {
                 popup.ShowLoseWindow(ScriptLocalization.Popup_Lose_WinConditions.NeedGoToDestinationTiles,true,true);
             }
             //HOME
-            else if (GameConfigManager.instance.GameConfig.GameVersion == GameConfig.GameVersions.HOME && level == 7)
+            else if (GameConfigManager.instance.GameConfig.GameVersion == GameConfig.GameVersions.HOME && moduleNumber == 7)
             {
                 popup.ShowLoseWindow(ScriptLocalization.Popup_Lose_WinConditions.NeedGoToTheEndOfTheRoadHOME, true, true);
             }
