@@ -58,10 +58,10 @@ public class QuestQRCode : MonoBehaviour
 
         var serializer = new QuestByteSerializer();
         var str = serializer.SerializeToBase64(quest);
-        var encoded = new MultiFormatWriter();
+        var writer = new MultiFormatWriter();
         // The requested size is a minimum; the matrix may be larger, so the texture uses the
         // matrix dimensions.
-        var matrix = encoded.encode(str, BarcodeFormat.QR_CODE, qrCodeTextureSize, qrCodeTextureSize, hints);
+        var matrix = writer.encode(str, BarcodeFormat.QR_CODE, qrCodeTextureSize, qrCodeTextureSize, hints);
         var texture = new Texture2D(matrix.Width, matrix.Height, TextureFormat.RGBA32, false);
 
         for (int x = 0; x < texture.width; x++)

@@ -43,14 +43,14 @@ public class QuestQRCodeGenerator : MonoBehaviour
         int height = 900;
         int thumbnailWidth = 800;
         int qrCodeSize = 500;
-        int qrCodeTextureSize = 50;
+        int borderSize = 50;
 
         // qr code is square so image is more or less square too
-        int desiredQrCodeSize = qrCodeSize + 2 * qrCodeTextureSize;
+        int desiredQrCodeSize = qrCodeSize + 2 * borderSize;
 
         // Generate textures
         Texture2D qrTexture = QuestQRCode.GenerateQRCodeTexture(quest, desiredQrCodeSize);
-        Texture2D thumbnailTexture = QuestThumbnailGenerator.GenerateThumbnailTexture(quest, thumbnailWidth, qrCodeSize, 100, qrCodeTextureSize);
+        Texture2D thumbnailTexture = QuestThumbnailGenerator.GenerateThumbnailTexture(quest, thumbnailWidth, qrCodeSize, 100, borderSize);
 
         int thumbnailTextureWidth = thumbnailTexture.width;
         int thumbnailTextureHeight = thumbnailTexture.height;

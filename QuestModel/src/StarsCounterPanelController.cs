@@ -23,11 +23,11 @@ public class StarsCounterPanelController : MonoBehaviour
         }
         // Every level is worth at most three stars, so the maximum is level count times 3, e.g. 10
         // and 12 levels give 66.
-        int levelProgress = 0;
+        int maxStars = 0;
         for(int i = 0; i < ResultsManager.instance.LevelCountInModules.Length; i++) {
-        	levelProgress += ResultsManager.instance.LevelCountInModules[i] * 3;
+        	maxStars += ResultsManager.instance.LevelCountInModules[i] * 3;
         }
 
-        nv.Text = tmpStars + "/" + levelProgress;
+        nv.Text = tmpStars + "/" + maxStars;
     }
 }

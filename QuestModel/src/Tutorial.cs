@@ -38,10 +38,10 @@ public class Tutorial : MonoBehaviour
                 if (SceneManager.GetActiveScene().name != "WorldMap" && transform.childCount == 0 && PreferenceManager.instance.GetAccountPref("VideoTutorial") == SHOW_TUTORIAL)
                 {
                     PreferenceManager.instance.SetAccountPref("VideoTutorial", DONT_SHOW_TUTORIAL);
-                    GameObject gameObject = LoadTutorialByResName("VideoTutorial");
+                    GameObject videoTutorial = LoadTutorialByResName("VideoTutorial");
                     // Overrides the true set in LoadTutorialByResName so this copy is not
                     // destroyed when closed.
-                    gameObject.GetComponent<TutorialDestroyer>().LoadedFromCompendium = false;
+                    videoTutorial.GetComponent<TutorialDestroyer>().LoadedFromCompendium = false;
                 }
             }
             if (transform.childCount > 0)
