@@ -222,7 +222,7 @@ public class QuestQRCodeScanner : MonoBehaviour
 		}
 		WebCamTexture webcamTexture = new WebCamTexture(WebCamTexture.devices[prefIndex].name, cameraResolution.x, cameraResolution.y);
 
-		ImageRotation imageRotation = ((MonoBehaviour)cameraPreview).transform.GetComponent<ImageRotation>();
+		ImageRotation imageRotation = cameraPreview.transform.GetComponent<ImageRotation>();
 		imageRotation.SetCameraFrontFacing(WebCamTexture.devices[prefIndex].isFrontFacing);
 
 		return webcamTexture;

@@ -25,8 +25,7 @@ public class QuestRatingRequirementsWindow : MonoBehaviour
         // earlier clones.
         Clear();
 
-        System.Array array = System.Enum.GetValues(typeof(QuestRequirements.Rate));
-        foreach (QuestRequirements.Rate rate in array)
+        foreach (QuestRequirements.Rate rate in System.Enum.GetValues(typeof(QuestRequirements.Rate)))
         {
             // Rates with no requirements get no group.
             if (quest.GetRequirements().GetRequirements(rate).Count == 0) continue;

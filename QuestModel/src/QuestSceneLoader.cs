@@ -45,8 +45,7 @@ public class QuestSceneLoader : MonoBehaviour
 	{
 		levelUI.SetActive(true);
 
-		WinConditions winConditionsTreatment = FindObjectOfType<WinConditions>();
-		winConditionsTreatment.Init();
+		FindObjectOfType<WinConditions>().Init();
 
 		OrderController[] ordersToFill = FindObjectsOfType<OrderController>();
 		foreach(OrderController order in ordersToFill)

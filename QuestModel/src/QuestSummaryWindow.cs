@@ -38,8 +38,7 @@ public class QuestSummaryWindow : MonoBehaviour
 
     public void Show()
     {
-        System.Array array = System.Enum.GetValues(typeof(QuestRequirements.Rate));
-        foreach (QuestRequirements.Rate rate in array)
+        foreach (QuestRequirements.Rate rate in System.Enum.GetValues(typeof(QuestRequirements.Rate)))
         {
             if (quest.GetRequirements().GetRequirements(rate).Count == 0) continue;
 
