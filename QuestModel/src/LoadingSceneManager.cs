@@ -182,8 +182,7 @@ public class LoadingSceneManager : Singleton<LoadingSceneManager>
 
         //wait until loading screen is displayed
         yield return new WaitUntil(() => {
-            bool isLoaded = true;
-            return isLoadingFinished == isLoaded;
+            return isLoadingFinished;
         });
 
         // Each scene adds up to its progress divided by this count; for two scenes that is up to
@@ -218,7 +217,7 @@ public class LoadingSceneManager : Singleton<LoadingSceneManager>
         {
             // AsyncOperation.progress stops at 0.9 until activation, so each scene adds at most
             // 0.9 divided by numberOfScenes.
-            float currentProgress = async.progress / (float)numberOfScenes;
+            float currentProgress = async.progress / numberOfScenes;
             // Only the change since the last frame is added, so parallel scene loads sum into one
             // shared value.
             loadingProgress += (currentProgress - previousProgress);
@@ -231,7 +230,7 @@ public class LoadingSceneManager : Singleton<LoadingSceneManager>
         // Each scene is made active as it finishes, so with several the first listed is the first made
         // active after the loading screen.
         SceneManager.SetActiveScene(SceneManager.GetSceneByName(scene));
-        loadingProgress += (0.9f / (float)numberOfScenes - previousProgress);
+        loadingProgress += (0.9f / numberOfScenes - previousProgress);
         loadingProgress += 0.1f;
 
         yield return null;

@@ -12,8 +12,7 @@ namespace MarkLight
         /// </summary>
         public static string PregReplace(this string input, string pattern, string replacement)
         {
-            input = Regex.Replace(input, pattern, replacement);
-            return input;
+            return Regex.Replace(input, pattern, replacement);
         }
     }
 
