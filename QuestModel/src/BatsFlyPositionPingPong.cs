@@ -16,7 +16,7 @@ public class BatsFlyPositionPingPong : MonoBehaviour
     public float SpeedMax = 12.5f;
     private Vector3 StartPosition;
     private Vector3 TempPosition;
-    private float temp;
+    private float heightOffset;
     void Awake()
     {
         StartPosition = transform.localPosition;
@@ -26,9 +26,9 @@ public class BatsFlyPositionPingPong : MonoBehaviour
     void Update()
     {
         // The offset moves between 0 and FlyHeight and never goes below the start position.
-        temp = Mathf.PingPong(Time.time * Speed, FlyHeight);
+        heightOffset = Mathf.PingPong(Time.time * Speed, FlyHeight);
         TempPosition = StartPosition;
-        TempPosition.y += temp;
+        TempPosition.y += heightOffset;
         transform.localPosition = TempPosition;
 
     }

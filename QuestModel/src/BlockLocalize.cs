@@ -87,8 +87,8 @@ public class BlockLocalize : MonoBehaviour
                             // Scales the whole block so its height matches the parent's height.
                             // For example, a parent 50 high and a sprite 100 high give a factor of
                             // 0.5. A zero-height sprite would divide by zero.
-                            var hh = transform.parent.GetComponent<RectTransform>().sizeDelta.y ;
-                            var factor = hh / baseRectTransform.sizeDelta.y ;
+                            var parentHeight = transform.parent.GetComponent<RectTransform>().sizeDelta.y ;
+                            var factor = parentHeight / baseRectTransform.sizeDelta.y ;
                             baseRectTransform.localScale = new Vector3(factor , factor , factor);
                         }
  

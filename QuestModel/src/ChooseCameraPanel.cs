@@ -138,11 +138,11 @@ public class ChooseCameraPanel : MonoBehaviour
                 AlvaLor.Singleton<GeneralAudio>.instance.PlayButtonPop();
             });
 
-            int temp = i;
+            int deviceIndex = i;
             tempButton.onClick.AddListener(() =>
             {
-                //Make sure temp doesn't become i from the for loop.
-                ChangeCamera(temp);
+                //Make sure deviceIndex doesn't become i from the for loop.
+                ChangeCamera(deviceIndex);
         });
 
             Text text = tempButton.GetComponentInChildren<Text>();

@@ -91,10 +91,10 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
     {
         // Counts only block goals above zero, because every block type gets a zero-count goal when
         // the view opens.
-        int gasRequirements = LoadingSceneManager.currentQuest.GetRequirements().GetRequirements(QuestRequirements.Rate.TwoStars).Where(x => ((QuestRequirementSolutionUsedBlocks)x).GetNumberOfRequiredBlocks() > 0).Count();
+        int usedBlocksRequirements = LoadingSceneManager.currentQuest.GetRequirements().GetRequirements(QuestRequirements.Rate.TwoStars).Where(x => ((QuestRequirementSolutionUsedBlocks)x).GetNumberOfRequiredBlocks() > 0).Count();
         // Counts only a line cap of 3 or more, since 0 stands for a disabled cap.
         int codeLineRequirements = LoadingSceneManager.currentQuest.GetRequirements().GetRequirements(QuestRequirements.Rate.ThreeStars).Where(x => ((QuestRequirementSolutionLength)x).GetMaxNumberOfCodeLines() >= 3).Count();
-        DOJOEdytorView.RequirementIsNotEmpty.Value = gasRequirements + codeLineRequirements > 0;
+        DOJOEdytorView.RequirementIsNotEmpty.Value = usedBlocksRequirements + codeLineRequirements > 0;
     }
 
 

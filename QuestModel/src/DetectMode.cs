@@ -28,7 +28,7 @@ public static class DetectMode
     static extern int GetSystemMetrics(SystemMetric smIndex);
 
     private static readonly int SLATE_MODE = 0;
-    private static readonly int DOCKED_MODE = 0;
+    private static readonly int UNDOCKED_MODE = 0;
 
     enum SystemMetric
     {
@@ -59,7 +59,7 @@ public static class DetectMode
             return false;
         }
 
-        return GetSystemMetrics(SystemMetric.SM_SYSTEMDOCKED) == DOCKED_MODE ? false : true;
+        return GetSystemMetrics(SystemMetric.SM_SYSTEMDOCKED) == UNDOCKED_MODE ? false : true;
     }
 
 }

@@ -132,11 +132,11 @@ public class DojoCloudAuthQRScreen : AbstractDojoAuthScreen
         }
 
         // block offset
-        int blockRNGX = (webcam.width - blockSize) / 2;
-        int blockRNGY = (webcam.height - blockSize) / 2;
+        int blockOffsetX = (webcam.width - blockSize) / 2;
+        int blockOffsetY = (webcam.height - blockSize) / 2;
 
         // decode the current frame asynchronous
-        Color[] colors = webcam.GetPixels(blockRNGX, blockRNGY, blockSize, blockSize);
+        Color[] colors = webcam.GetPixels(blockOffsetX, blockOffsetY, blockSize, blockSize);
         // Converts 0..1 float channels to bytes with opaque alpha because the reader takes Color32
         // data.
         for (int x = 0; x != blockSize; x++)
