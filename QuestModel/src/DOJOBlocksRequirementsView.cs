@@ -93,7 +93,7 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
         // the view opens.
         int usedBlocksRequirements = LoadingSceneManager.currentQuest.GetRequirements().GetRequirements(QuestRequirements.Rate.TwoStars).Where(x => ((QuestRequirementSolutionUsedBlocks)x).GetNumberOfRequiredBlocks() > 0).Count();
         // Counts only a line cap of 3 or more, since 0 stands for a disabled cap.
-        int codeLineRequirements = LoadingSceneManager.currentQuest.GetRequirements().GetRequirements(QuestRequirements.Rate.ThreeStars).Where(x => ((QuestRequirementSolutionLength)x).GetMaxNumberOfCodeLines() >= 3).Count();
+        int codeLineRequirements = LoadingSceneManager.currentQuest.GetRequirements().GetRequirements(QuestRequirements.Rate.ThreeStars).Where(x => ((QuestRequirementSolutionLength)x).GetMaxNumberOfCodeLines() >= MINIMUM_NUMBER_OF_LINES).Count();
         DOJOEdytorView.RequirementIsNotEmpty.Value = usedBlocksRequirements + codeLineRequirements > 0;
     }
 
@@ -120,8 +120,8 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
                 if (LoadingSceneManager.currentQuest.GetRequirements().GetRequirements(QuestRequirements.Rate.ThreeStars).Where(x => x.GetType() == typeof(QuestRequirementSolutionLength)).Count() == 0)
                 {
                     // A new cap starts at the minimum of 3 lines.
-                    NumberOfLines.Value = 3;
-                    LoadingSceneManager.currentQuest.GetRequirements().AddRequirement(QuestRequirements.Rate.ThreeStars, new QuestRequirementSolutionLength(LoadingSceneManager.currentQuest, 3));
+                    NumberOfLines.Value = MINIMUM_NUMBER_OF_LINES;
+                    LoadingSceneManager.currentQuest.GetRequirements().AddRequirement(QuestRequirements.Rate.ThreeStars, new QuestRequirementSolutionLength(LoadingSceneManager.currentQuest, MINIMUM_NUMBER_OF_LINES));
                 }
                 else
                 {
@@ -157,20 +157,20 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
         {
             NumberOfLines.Value = QuestRequirementSolutionLength.GetMaxNumberOfCodeLines();
             // Stored caps of 1 or 2 are raised to 3; 0 stays 0 and reads as disabled below.
-            if (NumberOfLines.Value > 0 && NumberOfLines.Value < 3)
+            if (NumberOfLines.Value > 0 && NumberOfLines.Value < MINIMUM_NUMBER_OF_LINES)
             {
-                NumberOfLines.Value = 3;
+                NumberOfLines.Value = MINIMUM_NUMBER_OF_LINES;
             }
             if (NumberOfLines.Value > MAXIMUM_NUMBER_OF_LINES)
             {
                 NumberOfLines.Value = MAXIMUM_NUMBER_OF_LINES;
             }
-            if (NumberOfLines.Value >= 3)
+            if (NumberOfLines.Value >= MINIMUM_NUMBER_OF_LINES)
             {
                 NumberOfLinesEnabled.Value = true;
                 // Minus is off at the minimum and plus is off at the maximum, e.g. 50 lines leaves
                 // only minus usable.
-                MinusNumberOfLinesEnabled.Value = (NumberOfLines.Value <= 3) ? false : true;
+                MinusNumberOfLinesEnabled.Value = (NumberOfLines.Value <= MINIMUM_NUMBER_OF_LINES) ? false : true;
                 PlusNumberOfLinesEnabled.Value = (NumberOfLines.Value >= MAXIMUM_NUMBER_OF_LINES) ? false : true;
             }
             else
@@ -281,8 +281,7 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
 
         // Rows must be presented before their list items exist to receive the block prefab.
         QuestMapRequirementsList.UpdatePresentedListItems();
-        List<ListItem> tempList = QuestMapRequirementsList.GetActiveListItems();
-        foreach (ListItem listItem in tempList)
+        foreach (ListItem listItem in QuestMapRequirementsList.GetActiveListItems())
         {
             if (listItem != null)
             {
@@ -371,20 +370,20 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
             }
             if (view.ToggleValue.Value)
             {
-                if (requirement.GetMaxNumberOfCodeLines() >= 3)
+                if (requirement.GetMaxNumberOfCodeLines() >= MINIMUM_NUMBER_OF_LINES)
                 {
                     NumberOfLinesEnabled.Value = true;
                     NumberOfLines.Value = requirement.GetMaxNumberOfCodeLines();
-                    if (NumberOfLines.Value < 3)
+                    if (NumberOfLines.Value < MINIMUM_NUMBER_OF_LINES)
                     {
-                        NumberOfLines.Value = 3;
+                        NumberOfLines.Value = MINIMUM_NUMBER_OF_LINES;
                     }
                 }
                 else
                 {
                     // A stored cap below 3 resets the display to 3 but leaves NumberOfLinesEnabled
                     // unchanged.
-                    NumberOfLines.Value = 3;
+                    NumberOfLines.Value = MINIMUM_NUMBER_OF_LINES;
                 }
             }
             else
@@ -394,7 +393,7 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
             }
         }
         // Both step buttons are off whenever the cap is disabled, whatever the count.
-        MinusNumberOfLinesEnabled.Value = (NumberOfLines.Value <= 3 || NumberOfLinesEnabled.Value == false) ? false : true;
+        MinusNumberOfLinesEnabled.Value = (NumberOfLines.Value <= MINIMUM_NUMBER_OF_LINES || NumberOfLinesEnabled.Value == false) ? false : true;
         PlusNumberOfLinesEnabled.Value = (NumberOfLines.Value >= MAXIMUM_NUMBER_OF_LINES || NumberOfLinesEnabled.Value == false) ? false : true;
         // Pushes the new count to the slider display.
         RequirementSlider.SliderValueChanged();
@@ -424,11 +423,11 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
             LoadingSceneManager.currentQuest.GetRequirements().AddRequirement(QuestRequirements.Rate.ThreeStars, requirement);
         }
 
-        MinusNumberOfLinesEnabled.Value = (NumberOfLines.Value <= 3 || NumberOfLinesEnabled.Value == false) ? false : true;
+        MinusNumberOfLinesEnabled.Value = (NumberOfLines.Value <= MINIMUM_NUMBER_OF_LINES || NumberOfLinesEnabled.Value == false) ? false : true;
         PlusNumberOfLinesEnabled.Value = (NumberOfLines.Value >= MAXIMUM_NUMBER_OF_LINES || NumberOfLinesEnabled.Value == false) ? false : true;
         // Values of 1 or 2 fall to 0, i.e. stepping down past 3 turns the displayed count off,
         // while the requirement keeps 2.
-        if(NumberOfLines.Value < 3 && NumberOfLines.Value > 0)
+        if(NumberOfLines.Value < MINIMUM_NUMBER_OF_LINES && NumberOfLines.Value > 0)
         {
             NumberOfLines.Value = 0;
         }
@@ -456,7 +455,7 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
             LoadingSceneManager.currentQuest.GetRequirements().AddRequirement(QuestRequirements.Rate.ThreeStars, requirement);
         }
 
-        MinusNumberOfLinesEnabled.Value = (NumberOfLines.Value <= 3 || NumberOfLinesEnabled.Value == false) ? false : true;
+        MinusNumberOfLinesEnabled.Value = (NumberOfLines.Value <= MINIMUM_NUMBER_OF_LINES || NumberOfLinesEnabled.Value == false) ? false : true;
         PlusNumberOfLinesEnabled.Value = (NumberOfLines.Value >= MAXIMUM_NUMBER_OF_LINES || NumberOfLinesEnabled.Value == false) ? false : true;
     }
 
@@ -464,7 +463,7 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
     {
         // The slider value is clamped to 3..50 and written back so the handle cannot rest outside
         // the range.
-        NumberOfLines.Value = Mathf.Clamp((int)view.Value.Value, 3, MAXIMUM_NUMBER_OF_LINES);
+        NumberOfLines.Value = Mathf.Clamp((int)view.Value.Value, MINIMUM_NUMBER_OF_LINES, MAXIMUM_NUMBER_OF_LINES);
         view.Value.Value = NumberOfLines.Value;
         var requirement = LoadingSceneManager.currentQuest.GetRequirements().GetRequirements(QuestRequirements.Rate.ThreeStars).FirstOrDefault() as QuestRequirementSolutionLength;
         if (requirement != null)
@@ -478,7 +477,7 @@ public class DOJOBlocksRequirementsView : ViewSingleton<DOJOBlocksRequirementsVi
             LoadingSceneManager.currentQuest.GetRequirements().AddRequirement(QuestRequirements.Rate.ThreeStars, requirement);
         }
 
-        MinusNumberOfLinesEnabled.Value = (NumberOfLines.Value <= 3 || NumberOfLinesEnabled.Value == false) ? false : true;
+        MinusNumberOfLinesEnabled.Value = (NumberOfLines.Value <= MINIMUM_NUMBER_OF_LINES || NumberOfLinesEnabled.Value == false) ? false : true;
         PlusNumberOfLinesEnabled.Value = (NumberOfLines.Value >= MAXIMUM_NUMBER_OF_LINES || NumberOfLinesEnabled.Value == false) ? false : true;
     }
 
