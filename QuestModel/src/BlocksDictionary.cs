@@ -87,8 +87,7 @@ public class BlocksDictionary : ScriptableObject
 
     private Block getBlockById(int id)
     {
-        Block block = blocks.Find(b => b.ID == id); ;
-        return block;
+        return blocks.Find(b => b.ID == id);
     }
 
     public int getBlockIdByName(string name)

@@ -234,8 +234,6 @@ public class Check : OrderComponent
 
         // Same cast shape as Scottie's: it starts at z = -10 and points toward +z, so everything
         // stacked on that cell is hit.
-        RaycastHit2D[] hits = Physics2D.RaycastAll(origin, direction);
-
-        return hits;
+        return Physics2D.RaycastAll(origin, direction);
     }
 }

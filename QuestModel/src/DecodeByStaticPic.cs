@@ -31,7 +31,6 @@ public class DecodeByStaticPic : MonoBehaviour {
     public void Decode () {
 
 
-        string str = QRCodeDecodeController.DecodeByStaticPic (this.targetTex);
-        this.resultText.text = str;
+        this.resultText.text = QRCodeDecodeController.DecodeByStaticPic (this.targetTex);
     }
 }
