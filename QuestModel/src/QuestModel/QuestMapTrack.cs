@@ -73,8 +73,8 @@ namespace QuestModel
 
 			// A temporary copy with the new size is tested against the map. The track itself is
 			// passed as the object to ignore, so it does not collide with its own old footprint.
-			QuestMapTrack existing = new QuestMapTrack((QuestMapTrack.Slot)this.slot, this.direction, newTrackCount, this.length);
-			return this.questMap.CanBePlacedAt(this.GetPosition(), existing, this);
+			QuestMapTrack testQuestMapObject = new QuestMapTrack((QuestMapTrack.Slot)this.slot, this.direction, newTrackCount, this.length);
+			return this.questMap.CanBePlacedAt(this.GetPosition(), testQuestMapObject, this);
 		}
 
 		public void SetTrackCount(int newTrackCount)
@@ -103,8 +103,8 @@ namespace QuestModel
 				return false;
 			}
 
-			QuestMapTrack existing = new QuestMapTrack((QuestMapTrack.Slot)this.slot, this.direction, this.trackCount, newLength);
-			return this.questMap.CanBePlacedAt(this.GetPosition(), existing, this);
+			QuestMapTrack testQuestMapObject = new QuestMapTrack((QuestMapTrack.Slot)this.slot, this.direction, this.trackCount, newLength);
+			return this.questMap.CanBePlacedAt(this.GetPosition(), testQuestMapObject, this);
 		}
 
 		public void SetLength(int newLength)
