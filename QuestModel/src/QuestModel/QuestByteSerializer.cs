@@ -548,8 +548,7 @@ namespace QuestModel
 
 	    protected BitArray EncodeBool(bool boolean)
 	    {
-		    BitArray array = new BitArray(new[] {boolean});
-		    return array;
+		    return new BitArray(new[] {boolean});
 	    }
 
 	    protected BitArray EncodePosition(Vector2Int position)
@@ -613,8 +612,7 @@ namespace QuestModel
 		    {
 			    throw new ArgumentException("Source bitArray shall have exactly 2 bits.");
 		    }
-		    int dirNumber = DecodeNumber(bitArray);
-		    return (Utils.Direction) dirNumber;
+		    return (Utils.Direction) DecodeNumber(bitArray);
 	    }
 
 	    protected QuestMapObjectType DecodeQuestMapObjectType(BitArray bitArray) {

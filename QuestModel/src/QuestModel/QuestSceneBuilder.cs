@@ -247,9 +247,7 @@ namespace QuestModel
         protected GameObject BuildSingleTiledObject(QuestMapObject questMapObject)
         {
             GameObject prefab = GetQuestEnvironment().GetPrefabForQuestMapElement(questMapObject);
-            GameObject go = InstantiatePrefab(prefab, objectsContainer, questMapObject.position, questMapObject);
-
-            return go;
+            return InstantiatePrefab(prefab, objectsContainer, questMapObject.position, questMapObject);
         }
 
         protected List<GameObject> BuildMultiTiledObject(QuestMapObject questMapObject)
@@ -380,8 +378,8 @@ namespace QuestModel
         {
             List<GameObject> result = new List<GameObject>();
 
-            List<QuestMapObject> requiredObjects = GetQuestMap().FindFinalDestinationObjects();
-            foreach (QuestMapObject questMapObject in requiredObjects)
+            List<QuestMapObject> finalDestinationObjects = GetQuestMap().FindFinalDestinationObjects();
+            foreach (QuestMapObject questMapObject in finalDestinationObjects)
             {
                 result.AddRange(FindQuestMapObjectGOs(questMapObject));
             }
