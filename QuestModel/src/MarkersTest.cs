@@ -86,8 +86,8 @@ public class MarkersTest : MonoBehaviour
     public float BuildTimeStart = 1f;
     public float BuildTimeGap = 1f;
 
-    private List<Vector2Int> temp = new List<Vector2Int>();
-    private List<Vector2Int> temp2 = new List<Vector2Int>();
+    private List<Vector2Int> tokenPositions = new List<Vector2Int>();
+    private List<Vector2Int> positionsWithoutToken = new List<Vector2Int>();
 
     RenderTexture rendText;
 
@@ -269,8 +269,8 @@ public class MarkersTest : MonoBehaviour
     }
     public void ChangeObjects(BasicTokenType basicTokenType, Vector2Int position, int orientation, ActionType action)
     {
-        QuestMapObject qmo = null;
-        QuestMapTerrainTile qmo2 = null;
+        QuestMapObject questMapObject = null;
+        QuestMapTerrainTile terrainTile = null;
         Direction direction = ParsedDirecton(orientation);
 
         switch (basicTokenType)
@@ -279,7 +279,7 @@ public class MarkersTest : MonoBehaviour
                 direction = ParsedTrackDirecton(orientation);
                 // Large-board tokens are placed as a track with a 3 by 5 footprint, so the token's
                 // cell is shifted by 4 along its facing to reach the track's anchor cell.
-                qmo = new QuestMapTrack(QuestMapTrack.Slot.A, direction, 3, 5);
+                questMapObject = new QuestMapTrack(QuestMapTrack.Slot.A, direction, 3, 5);
                 if (direction == Direction.West)
                 {
                     position += new Vector2Int(4, 0);
@@ -301,7 +301,7 @@ public class MarkersTest : MonoBehaviour
                 // Uses the same footprint and 4-cell shift as BigPlayground, but East and West
                 // shift the opposite way.
                 direction = ParsedTrackDirecton(orientation);
-                qmo = new QuestMapTrack(QuestMapTrack.Slot.A, direction, 3, 5);
+                questMapObject = new QuestMapTrack(QuestMapTrack.Slot.A, direction, 3, 5);
                 if (direction == Direction.East)
                 {
                     position += new Vector2Int(4, 0);
@@ -321,75 +321,75 @@ public class MarkersTest : MonoBehaviour
 
                 break;
             case BasicTokenType.Bridge:
-                qmo2 = new QuestMapTerrainPlain(QuestMapTerrainPlain.Slot.Jetty);
+                terrainTile = new QuestMapTerrainPlain(QuestMapTerrainPlain.Slot.Jetty);
                 break;
             case BasicTokenType.Checkpoint:
-                qmo = new QuestMapCheckpoint(QuestMapCheckpoint.Slot.X, false);
+                questMapObject = new QuestMapCheckpoint(QuestMapCheckpoint.Slot.X, false);
                 break;
             case BasicTokenType.Feather:
-                qmo = new QuestMapCollectible(QuestMapCollectible.Slot.A);
+                questMapObject = new QuestMapCollectible(QuestMapCollectible.Slot.A);
                 break;
             case BasicTokenType.Hill:
-                qmo2 = new QuestMapTerrainHill(QuestMapTerrainHill.Slot.Primary);
+                terrainTile = new QuestMapTerrainHill(QuestMapTerrainHill.Slot.Primary);
                 break;
             case BasicTokenType.Ice:
-                qmo = new QuestMapIsland(QuestMapIsland.Slot.A);
-                qmo2 = new QuestMapTerrainWater(QuestMapTerrainWater.Slot.Primary);
+                questMapObject = new QuestMapIsland(QuestMapIsland.Slot.A);
+                terrainTile = new QuestMapTerrainWater(QuestMapTerrainWater.Slot.Primary);
                 break;
             case BasicTokenType.None:
-                qmo2 = new QuestMapTerrainPlain(QuestMapTerrainPlain.Slot.Primary);
+                terrainTile = new QuestMapTerrainPlain(QuestMapTerrainPlain.Slot.Primary);
                 break;
             case BasicTokenType.Obstacle:
-                qmo = new QuestMapObstacle(QuestMapObstacle.Slot.A);
+                questMapObject = new QuestMapObstacle(QuestMapObstacle.Slot.A);
                 break;
             case BasicTokenType.Scottie:
-                qmo = new QuestMapCharacter(QuestMapCharacter.Slot.Main, direction);
+                questMapObject = new QuestMapCharacter(QuestMapCharacter.Slot.Main, direction);
                 break;
             case BasicTokenType.Snail:
-                qmo = new QuestMapCollectible(QuestMapCollectible.Slot.B);
+                questMapObject = new QuestMapCollectible(QuestMapCollectible.Slot.B);
                 break;
             case BasicTokenType.Water:
-                qmo2 = new QuestMapTerrainWater(QuestMapTerrainWater.Slot.Primary);
+                terrainTile = new QuestMapTerrainWater(QuestMapTerrainWater.Slot.Primary);
                 break;
         }
 
         if (action == ActionType.Add)
         {
-            if (qmo2 != null)
+            if (terrainTile != null)
             {
                 // Fills only when the tile differs in type from the new one, so a token that stays
                 // put does not count a change or trigger a rebuild every scan.
-                if (Quest.GetQuestMap().GetTerrainTileAt(FlipYPosition(position)).GetType() != qmo2.GetType() && Quest.GetQuestMap().CanFillTerrainArea(new RectInt(FlipYPosition(position), new Vector2Int(1, 1)), qmo2))
+                if (Quest.GetQuestMap().GetTerrainTileAt(FlipYPosition(position)).GetType() != terrainTile.GetType() && Quest.GetQuestMap().CanFillTerrainArea(new RectInt(FlipYPosition(position), new Vector2Int(1, 1)), terrainTile))
                 {
-                    Quest.GetQuestMap().FillTerrainArea(new RectInt(FlipYPosition(position), new Vector2Int(1, 1)), qmo2);
+                    Quest.GetQuestMap().FillTerrainArea(new RectInt(FlipYPosition(position), new Vector2Int(1, 1)), terrainTile);
 
-                    Debug.LogWarning($"Can fill area with object {qmo2.GetType().Name} at position {FlipYPosition(position)}");
+                    Debug.LogWarning($"Can fill area with object {terrainTile.GetType().Name} at position {FlipYPosition(position)}");
                     TerrainChanges++;
                 }
                 else
                 {
-                    Debug.LogWarning($"Can't fill area with object {qmo2.GetType().Name} at position {FlipYPosition(position)}");
+                    Debug.LogWarning($"Can't fill area with object {terrainTile.GetType().Name} at position {FlipYPosition(position)}");
                 }
             }
 
-            if (qmo != null)
+            if (questMapObject != null)
             {
-                if (Quest.GetQuestMap().CanBePlacedAt(FlipYPosition(position), qmo, null))
+                if (Quest.GetQuestMap().CanBePlacedAt(FlipYPosition(position), questMapObject, null))
                 {
-                    if (qmo.GetType() == typeof(QuestMapTrack) && basicTokenType == BasicTokenType.BigWater)
+                    if (questMapObject.GetType() == typeof(QuestMapTrack) && basicTokenType == BasicTokenType.BigWater)
                     {
-                        qmo2 = new QuestMapTerrainWater(QuestMapTerrainWater.Slot.Primary);
+                        terrainTile = new QuestMapTerrainWater(QuestMapTerrainWater.Slot.Primary);
 
                         // For BigWater the track is never added as an object; each cell of its
                         // boundary is painted as water instead. The boundary is taken relative to
-                        // qmo.position, which this method never sets.
-                        foreach (Vector2Int temp in ((QuestMapTrack)qmo).GetBoundariesRelativeTo(FlipYPosition(position)).allPositionsWithin)
+                        // questMapObject.position, which this method never sets.
+                        foreach (Vector2Int cellPosition in ((QuestMapTrack)questMapObject).GetBoundariesRelativeTo(FlipYPosition(position)).allPositionsWithin)
                         {
-                            if (Quest.GetQuestMap().GetTerrainTileAt(temp).GetType() != qmo2.GetType() && Quest.GetQuestMap().CanFillTerrainArea(new RectInt(temp, new Vector2Int(1, 1)), qmo2))
+                            if (Quest.GetQuestMap().GetTerrainTileAt(cellPosition).GetType() != terrainTile.GetType() && Quest.GetQuestMap().CanFillTerrainArea(new RectInt(cellPosition, new Vector2Int(1, 1)), terrainTile))
                             {
-                                Quest.GetQuestMap().FillTerrainArea(new RectInt(temp, new Vector2Int(1, 1)), qmo2);
+                                Quest.GetQuestMap().FillTerrainArea(new RectInt(cellPosition, new Vector2Int(1, 1)), terrainTile);
 
-                                Debug.LogWarning($"Can fill area with object QuestMapBigWater at position {qmo.position}");
+                                Debug.LogWarning($"Can fill area with object QuestMapBigWater at position {questMapObject.position}");
                                 TerrainChanges++;
                             }
                             else
@@ -400,15 +400,15 @@ public class MarkersTest : MonoBehaviour
                     }
                     else
                     {
-                        Quest.GetQuestMap().AddObject(FlipYPosition(position), qmo, false);
+                        Quest.GetQuestMap().AddObject(FlipYPosition(position), questMapObject, false);
                     }
 
-                    Debug.LogWarning($"Can put object {qmo.GetType().Name} at position {FlipYPosition(position)}");
+                    Debug.LogWarning($"Can put object {questMapObject.GetType().Name} at position {FlipYPosition(position)}");
                     ObjectChanges++;
                 }
                 else
                 {
-                    Debug.LogWarning($"Can't put object {qmo.GetType().Name} at position {FlipYPosition(position)} with direction {direction}");
+                    Debug.LogWarning($"Can't put object {questMapObject.GetType().Name} at position {FlipYPosition(position)} with direction {direction}");
                 }
             }
         }
@@ -417,13 +417,13 @@ public class MarkersTest : MonoBehaviour
         {
             Debug.LogWarning($"Scan - Remove Object {basicTokenType.ToString()} at position {FlipYPosition(position)}");
 
-            if (qmo != null)
+            if (questMapObject != null)
             {
                 // Removes only objects with the same type and slot that this token would create,
                 // so other objects in the same cell remain.
-                if (Quest.GetQuestMap().GetObjectsAt(FlipYPosition(position)).Where(x => x.GetType() == qmo.GetType() && object.Equals(x.GetSlot(), qmo.GetSlot())).FirstOrDefault() != null)
+                if (Quest.GetQuestMap().GetObjectsAt(FlipYPosition(position)).Where(x => x.GetType() == questMapObject.GetType() && object.Equals(x.GetSlot(), questMapObject.GetSlot())).FirstOrDefault() != null)
                 {
-                    QuestMapObjectsToDelete = Quest.GetQuestMap().GetObjectsAt(FlipYPosition(position)).Where(x => x.GetType() == qmo.GetType() && object.Equals(x.GetSlot(), qmo.GetSlot())).ToList();
+                    QuestMapObjectsToDelete = Quest.GetQuestMap().GetObjectsAt(FlipYPosition(position)).Where(x => x.GetType() == questMapObject.GetType() && object.Equals(x.GetSlot(), questMapObject.GetSlot())).ToList();
 
                     QuestMapObjectsToDelete.ForEach(del =>
                     {
@@ -440,11 +440,11 @@ public class MarkersTest : MonoBehaviour
                     ObjectChanges++;
                 }
             }
-            if (qmo2 != null)
+            if (terrainTile != null)
             {
-                if (Quest.GetQuestMap().CanFillTerrainArea(new RectInt(FlipYPosition(position), new Vector2Int(1, 1)), qmo2))
+                if (Quest.GetQuestMap().CanFillTerrainArea(new RectInt(FlipYPosition(position), new Vector2Int(1, 1)), terrainTile))
                 {
-                    Quest.GetQuestMap().FillTerrainArea(new RectInt(FlipYPosition(position), new Vector2Int(1, 1)), qmo2);
+                    Quest.GetQuestMap().FillTerrainArea(new RectInt(FlipYPosition(position), new Vector2Int(1, 1)), terrainTile);
                     TerrainChanges++;
                 }
             }
@@ -485,8 +485,8 @@ public class MarkersTest : MonoBehaviour
             EditButton.interactable = false;
         }
 
-        qmo = null;
-        qmo2 = null;
+        questMapObject = null;
+        terrainTile = null;
     }
     private void PrepareEditorTiles()
     {
@@ -585,11 +585,11 @@ public class MarkersTest : MonoBehaviour
 
                 // Objects whose cell no longer has a token are removed, one per cell per pass. If
                 // a cell has several objects, the rest are removed on later passes.
-                temp = BASICTokens.SelectMany(z => new[] { FlipYPosition(z.Position), FlipYPosition(GetPlacedPosition(z)) }).Distinct().ToList();
-                temp2 = Quest.GetQuestMap().GetAllObjects().Where(x => !temp.Contains(x.position)).Select(x => x.position).ToList();
+                tokenPositions = BASICTokens.SelectMany(z => new[] { FlipYPosition(z.Position), FlipYPosition(GetPlacedPosition(z)) }).Distinct().ToList();
+                positionsWithoutToken = Quest.GetQuestMap().GetAllObjects().Where(x => !tokenPositions.Contains(x.position)).Select(x => x.position).ToList();
                 {
                     changesCount = 0;
-                    temp2.ForEach(x =>
+                    positionsWithoutToken.ForEach(x =>
                     {
                         if (Quest.GetQuestMap().GetObjectsAt(x).Count > 0)
                         {
@@ -659,8 +659,7 @@ public class MarkersTest : MonoBehaviour
         // by default): row 0 becomes 7 and row 7 becomes 0. Every quest-map lookup, placement and
         // removal goes through this, so the scanned rows and the quest map must share the same row
         // count.
-        var newPos = new Vector2Int(position.x, CurrentGridSize.x - position.y - 1);
-        return newPos;
+        return new Vector2Int(position.x, CurrentGridSize.x - position.y - 1);
     }
     private Vector2Int GetPlacedPosition(BasicToken bt)
     {
@@ -688,8 +687,7 @@ public class MarkersTest : MonoBehaviour
     {
         // Gives the negation of FlipYPosition's row: with 8 rows, row 7 yields -0 and row 0 yields
         // -7.
-        var newPos = new Vector2Int(position.x, -CurrentGridSize.x + position.y + 1);
-        return newPos;
+        return new Vector2Int(position.x, -CurrentGridSize.x + position.y + 1);
     }
 
     /// <summary>
