@@ -381,8 +381,8 @@ public class MarkersTest : MonoBehaviour
                         terrainTile = new QuestMapTerrainWater(QuestMapTerrainWater.Slot.Primary);
 
                         // For BigWater the track is never added as an object; each cell of its
-                        // boundary is painted as water instead. The boundary is taken relative to
-                        // questMapObject.position, which this method never sets.
+                        // boundary, taken around the cell it would be placed at, is painted as water
+                        // instead.
                         foreach (Vector2Int cellPosition in ((QuestMapTrack)questMapObject).GetBoundariesRelativeTo(FlipYPosition(position)).allPositionsWithin)
                         {
                             if (Quest.GetQuestMap().GetTerrainTileAt(cellPosition).GetType() != terrainTile.GetType() && Quest.GetQuestMap().CanFillTerrainArea(new RectInt(cellPosition, new Vector2Int(1, 1)), terrainTile))
