@@ -126,11 +126,9 @@ public class ObjectsPanel : MonoBehaviour {
     /// </summary>
     public void SetCloudSizeAndEnablePanels(int counter) {
 
-        bool paw = true;
-
         var pawCounter = counter;
 
-        var wasPaw = gameObject.transform.GetChild(2).gameObject.activeSelf == paw;
+        var wasPaw = gameObject.transform.GetChild(2).gameObject.activeSelf == true;
         if (wasPaw)
         {
             pawCounter++;
@@ -292,8 +290,8 @@ public class ObjectsPanel : MonoBehaviour {
             inventoryItem.SetActive(true);
         }
 
-        var temp = inventoryPanel.GetComponent<RectTransform>().sizeDelta;
+        var panelSize = inventoryPanel.GetComponent<RectTransform>().sizeDelta;
         // Each row is given 100 units of height, so three entries make the panel 300 tall.
-        inventoryPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(temp.x, 100 * names.Count);
+        inventoryPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(panelSize.x, 100 * names.Count);
     }
 }

@@ -7,17 +7,17 @@ public class PlanetParalaxEffect : MonoBehaviour {
 
     public Transform WorldPanel;
     public float paralaxMultiplier = 0.7f;
-    private Vector3 temp;
+    private Vector3 lastPosition;
     private float deltaX;
 
     void Awake () {
-        temp = transform.position;
+        lastPosition = transform.position;
 	}
 
     void Update () {
-        deltaX = transform.position.x - temp.x;
+        deltaX = transform.position.x - lastPosition.x;
         // A multiplier of 0.7 means a 10-unit shift becomes 7 units; y and z are left as they are.
-        transform.position = new Vector3(temp.x + deltaX * paralaxMultiplier, transform.position.y, transform.position.z);
-        temp = transform.position;
+        transform.position = new Vector3(lastPosition.x + deltaX * paralaxMultiplier, transform.position.y, transform.position.z);
+        lastPosition = transform.position;
     }
 }
