@@ -589,7 +589,7 @@ namespace BlocksGrammarTranslator
             switch (node.Type)
             {
                 //chamada de função                
-                case (24):
+                case (BlocksGrammar.BlocksGrammarParser.FUNC_CALL):
                     {                        
                         CommonTree nameNode =  (CommonTree)node.GetChild(0);
 
