@@ -527,7 +527,7 @@ namespace SydaVikEditor
 
                 // The new quest becomes the global current quest before it is built. Other views
                 // and the validation read it from there.
-                LoadingSceneManager.currentQuest = quest as Quest;
+                LoadingSceneManager.currentQuest = quest;
                 
                 QuestSceneBuilder.SetQuest(quest, true);
                 QuestRequirementsBuilder.SetQuest(quest);

@@ -58,9 +58,7 @@ namespace SydaVikEditor {
         {
             var cameraPositionFloat = EditHelper.GetCameraPosition();
 
-            Vector2Int cameraPosition = GetGridCoordinates(cameraPositionFloat);
-
-            return cameraPosition;
+            return GetGridCoordinates(cameraPositionFloat);
         }
 
         public static Vector2Int GetClampGridPosition()

@@ -163,7 +163,7 @@ namespace SydaVikEditor
         /// </summary>
         private static UIQuestMapItem GenerateGridItem(string name, string slot, ElementOrientation orientation, Sprite sprite, Sprite background, Sprite background2, float imageWidth, Type t, bool canBeRequired = false)
         {
-            UIQuestMapItem uiQuestMapItem = new UIQuestMapItem()
+            return new UIQuestMapItem()
             {
                 Name = new _string { Value = name },
                 Text = new _string { Value = name + slot },
@@ -176,7 +176,6 @@ namespace SydaVikEditor
                 Background2 = background2,
                 CanBeRequired = t != null && t.GetInterface("RequireableQuestMapObject") != null ? true : false
             };
-            return uiQuestMapItem;
         }
 
         /// <summary>

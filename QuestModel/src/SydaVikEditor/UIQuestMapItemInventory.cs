@@ -31,9 +31,9 @@ namespace SydaVikEditor
                     return 0;
 
                 // Reading the count also refreshes ViewCount as a side effect.
-                int countIfLaunchError = QuestInventory.FindObjectsOfClass(this.UIQuestMapItemGroup.SelectedUIQuestMapItem.Type, null).Count;
-                this.ViewCount.Value = countIfLaunchError;
-                return countIfLaunchError;
+                int count = QuestInventory.FindObjectsOfClass(this.UIQuestMapItemGroup.SelectedUIQuestMapItem.Type, null).Count;
+                this.ViewCount.Value = count;
+                return count;
             }
             set
             {
