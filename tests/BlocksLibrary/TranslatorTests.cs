@@ -177,6 +177,16 @@ namespace Tests.BlocksLibrary
         }
 
         [Fact]
+        public void AForeverLoopThatGivesNoOrderEndsTheProgram()
+        {
+            var library = Compiled(R(BEGIN), R(VAR, X, EQUALS, D1), R(REPEAT, FOREVER), R(X, EQUALS, X, PLUS, D1),
+                R(END_BLOCK), R(MOVE, D1), R(END));
+            var run = System.Threading.Tasks.Task.Run(() => Run(library));
+            Assert.True(run.Wait(5000), "NextOrder did not return");
+            Assert.Equal(new[] { FINISH }, run.Result);
+        }
+
+        [Fact]
         public void NegativeRepeatCountsAreErrors()
         {
             var library = Compiled(R(BEGIN), R(VAR, X, EQUALS, D2), R(X, EQUALS, MINUS, D3), R(REPEAT, X), R(TURN_L),

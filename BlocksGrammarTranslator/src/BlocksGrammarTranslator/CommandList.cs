@@ -436,6 +436,11 @@ namespace BlocksGrammarTranslator
 
                 if (compiledProgram[orderCounter].order == Instruction.INFINITY_LOOP)
                 {
+                    // An endless loop that comes round more than MAX_ORDER_LOOP_ITERATION times in
+                    // one call without an order will never give one, so the program ends there.
+                    if (++nextOrderLoopIteration > MAX_ORDER_LOOP_ITERATION)
+                        return Orders.FINISH;
+
                     orderCounter++;
                     continue;
                 }
