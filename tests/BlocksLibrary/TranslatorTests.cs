@@ -148,6 +148,9 @@ namespace Tests.BlocksLibrary
                 Run(Compiled(R(BEGIN), R(VAR, X, EQUALS, D2), R(MOVE, X, PLUS, D1), R(END))));
             Assert.Equal(new[] { BACKWARD, BACKWARD, FORWARD, FINISH },
                 Run(Compiled(R(BEGIN), R(VAR, X, EQUALS, MINUS, D2), R(MOVE, X), R(MOVE, D1), R(END))));
+            // the same move counted -1, then 1
+            Assert.Equal(new[] { BACKWARD, FORWARD, FINISH }, Run(Compiled(R(BEGIN), R(VAR, X, EQUALS, MINUS, D2),
+                R(REPEAT, D2), R(MOVE, X, PLUS, D1), R(X, EQUALS, X, PLUS, D2), R(END_BLOCK), R(END))));
             Assert.Equal("NotDefinedVariable\n", ParseError(R(BEGIN), R(MOVE, X), R(END)));
             Assert.Equal("VariableAlreadyDefined", ParseError(R(BEGIN), R(VAR, X, EQUALS, D1), R(VAR, X, EQUALS, D2), R(END)));
         }

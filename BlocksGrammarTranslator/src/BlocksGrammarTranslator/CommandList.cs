@@ -381,11 +381,10 @@ namespace BlocksGrammarTranslator
                     int calc = evaluteExpression(compiledProgram[orderCounter].node);
 
                     // The slot always receives a non-negative count, for example -3 stores 3. The
-                    // sign survives only through the flag set below.
+                    // sign survives only through the flag set below, set again on every pass.
                     asmMemory[compiledProgram[orderCounter].jumpLine] = Math.Abs(calc);
 
-                    if (Math.Sign(calc) == -1)
-                        compiledProgram[compiledProgram[orderCounter].secondParameter].thirdParameter = 1;
+                    compiledProgram[compiledProgram[orderCounter].secondParameter].thirdParameter = Math.Sign(calc) == -1 ? 1 : 0;
 
                     orderCounter++;
                     continue;
