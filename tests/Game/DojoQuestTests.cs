@@ -156,6 +156,9 @@ namespace Tests.Game
             map.AddObject(P(0, 0), new QuestMapCharacter(QuestMapCharacter.Slot.Main, Direction.East));
             var track = new QuestMapTrack(QuestMapTrack.Slot.A, Direction.East, 1, 2);
             map.AddObject(P(1, 2), track);
+            // an element whose theme entry has no prefab is left out, the rest is built
+            theme.obstacleB = new EnvironmentDefiniton();
+            map.AddObject(P(4, 0), new QuestMapObstacle(QuestMapObstacle.Slot.B));
             builder.SetQuest(quest, true);
             // set again, as the editor does on each load: changes are still built once
             builder.SetQuest(quest, true);

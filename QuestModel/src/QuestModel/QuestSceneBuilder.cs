@@ -160,7 +160,7 @@ namespace QuestModel
             {
                 GameObject inventoryGO = BuildInventoryObject(questMapObject);
 
-                if (player != null)
+                if (player != null && inventoryGO != null)
                 {
                     player.inventory.Add(inventoryGO);
                 }
@@ -239,7 +239,10 @@ namespace QuestModel
             GameObject go = InstantiatePrefab(objectPrefab, inventoryContainer, Vector2Int.zero, questMapObject);
             // Inventory items are created inactive at the origin, so they stay invisible until
             // something in the game activates them.
-            go.SetActive(false);
+            if (go != null)
+            {
+                go.SetActive(false);
+            }
 
             return go;
         }
@@ -272,10 +275,11 @@ namespace QuestModel
 
         protected GameObject InstantiatePrefab(GameObject prefab, Transform parent, Vector2Int position, QuestMapElement questMapElement)
         {
-            // A missing prefab is only logged; the following Instantiate then receives null.
+            // A missing prefab is logged and the element gets no game object.
             if (prefab == null)
             {
                 Debug.Log("No prefab for: " + questMapElement.GetType() + " " + questMapElement.GetSlot());
+                return null;
             }
 
             GameObject go = GameObject.Instantiate(prefab, parent);
