@@ -85,6 +85,11 @@ public class ChooseCameraPanel : MonoBehaviour
             cameraDevice.Disable();
             cameraDevice.Dispose();
         }
+    }
+
+    // The library is initialized once, in Awake, so it is finalized only when the panel goes.
+    private void OnDestroy()
+    {
         CamCap.Finalize();
     }
 

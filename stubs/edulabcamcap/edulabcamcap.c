@@ -61,8 +61,12 @@ static void clear_device(device *d)
     memset(d, 0, sizeof *d);
 }
 
-int64_t ecc_mf_initialize(void) { return 0; }
-int64_t ecc_mf_finalize(void) { return 0; }
+/* Initialize and finalize calls are counted, as Media Foundation's startup and shutdown are: once every
+ * initialize has been finalized, the cameras cannot be listed. */
+static int initialized;
+
+int64_t ecc_mf_initialize(void) { initialized++; return 0; }
+int64_t ecc_mf_finalize(void) { if (!initialized) return E_FAIL; initialized--; return 0; }
 
 void *ecc_mf_device_list_create(void) { return calloc(1, sizeof(device_list)); }
 
@@ -83,6 +87,7 @@ void ecc_mf_device_list_delete(void *list)
 
 int64_t ecc_mf_device_list_update(void *list)
 {
+    if (!initialized) { clear_list(list); return E_FAIL; }
     device_list *l = list;
     char *folder = camera_folder();
     DIR *dir = opendir(folder);

@@ -254,6 +254,30 @@ namespace Tests.Markers
                 device.Dispose();
                 Assert.Equal(picture.Px, frame);
             }
+            CamCap.Finalize();
+        }
+
+        [Fact]
+        public void CameraChoiceListsTheCamerasAgainWhenReopened()
+        {
+            new Picture(8, 4, 90).Save("a-camera");
+            var holder = new GameObject("ChooseCamera");
+            holder.SetActive(false);
+            var panel = holder.AddComponent<ChooseCameraPanel>();
+            panel.preview = new GameObject("Preview", typeof(RawImage)).GetComponent<RawImage>();
+            panel.preview.transform.SetParent(new GameObject("PreviewFrame").transform);
+            panel.imageRotation = panel.preview.gameObject.AddComponent<ImageRotation>();
+            panel.NoDevicesTextGameObject = new GameObject("NoDevices");
+            panel.ButtonsPanel = new GameObject("Buttons").transform;
+            panel.DeviceButtonPrefab = new GameObject("DeviceButton", typeof(Button), typeof(Image));
+            new GameObject("Label", typeof(Text)).transform.SetParent(panel.DeviceButtonPrefab.transform);
+            panel.SaveButton = Add<Button>();
+
+            holder.SetActive(true);
+            holder.SetActive(false);
+            holder.SetActive(true);
+            Assert.False(panel.NoDevicesTextGameObject.activeSelf);
+            Assert.NotNull(panel.preview.texture);
         }
     }
 }
