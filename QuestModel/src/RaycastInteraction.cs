@@ -280,8 +280,8 @@ public class RaycastInteraction : MonoBehaviour
 
         int newDirection = (int)character.direction;
 
-        // A null parameter takes this branch too, and indexes the table with null.
-        if (parameter.GetValueOrDefault() != Orders.HERE || (!parameter.HasValue))
+        // A null parameter, like HERE, leaves the object on the character's own tile.
+        if (parameter.GetValueOrDefault() != Orders.HERE && parameter.HasValue)
         {
             newDirection += Utils.OrderDirectionParameterToInt[parameter];
             // Directions wrap modulo 4; for example, facing left (3) plus right (1) gives 0,
