@@ -604,8 +604,9 @@ public class MarkersTest : MonoBehaviour
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Debug.LogError(ex.Message);
             }
         }
         // The preview is rendered even when the component is disabled or the camera is stopped.

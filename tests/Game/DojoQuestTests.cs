@@ -212,6 +212,15 @@ namespace Tests.Game
             scanner.ChangeObjects(Dordeno.Markers.BasicTokenType.Obstacle, P(3, 3), 0, MarkersTest.ActionType.Remove);
             Assert.Empty(map.GetAllObjects());
             Assert.Equal(4, scanner.ObjectChanges);
+
+            // a scan pass that fails (here on a missing Play button) is logged, not passed over in silence
+            scanner.PlayButton = null;
+            scanner.BASICTokens.Add(new Dordeno.Markers.BasicToken(Dordeno.Markers.BasicTokenType.Obstacle, P(3, 3), 0, null));
+            holder.SetActive(true); // its OnEnable fails without the DOJO manager and camera
+            int errors = EngineHost.Errors.Count;
+            scanner.BuildQuest();
+            // the failed pass, then the preview, which has no cameras here
+            Assert.Equal(2, EngineHost.Errors.Count - errors);
         }
     }
 }
